@@ -13,8 +13,6 @@ using System.Collections.Generic;
 using DraviBex.SharedLogic.Modules;
 using DraviBex.SharedLogicBase;
 
-using S = DraviBex.SharedLogic;
-using SM = DraviBex.SharedLogic.Metadata;
 
 namespace DraviBex.SharedLogicClient
 {

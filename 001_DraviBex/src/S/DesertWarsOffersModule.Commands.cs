@@ -1,0 +1,9 @@
+using MessagePack;
+
+namespace S
+{
+	[MessagePackObject()]
+	public class DesertWarsOffersModule_UpdateOffers
+	{
+	}
+}

@@ -1,0 +1,12 @@
+public enum TutorialStep
+{
+    None,
+    CollectFirstChest,
+    HaveFirstChest,
+    OpenFirstChest,
+    GoToConstructor,
+    SwitchTabToUpgrade,
+    CanUpgradeSniper,
+    Contract,
+    Finished
+}

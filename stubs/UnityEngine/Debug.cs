@@ -1,0 +1,12 @@
+/*
+ * Stand-in for the Unity engine's UnityEngine namespace: only the members the project calls.
+ */
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message) { System.Console.WriteLine(message); }
+        public static void LogWarning(object message) { System.Console.WriteLine("warning: " + message); }
+        public static void LogError(object message) { System.Console.Error.WriteLine(message); }
+    }
+}
