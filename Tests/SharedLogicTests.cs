@@ -1,50 +1,169 @@
 using System;
+using System.Linq;
+using System.Reflection;
+using DesertWars;
+using DraviBex.ServerShared;
 using DraviBex.SharedLogic.Modules;
-using DraviBex.SharedLogicBase;
 using DraviBex.SharedLogicClient;
 using UnityDI;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class SharedLogicTests
 {
-    private DateTime _now = new DateTime(2026, 1, 1);
-    private readonly MoneyModule _money = new MoneyModule();
+    private DateTime _now = new DateTime(2026, 1, 1, 12, 0, 0);
 
-    private T Setup<T>(T module) where T : ISharedLogicModule
+    public SharedLogicTests() => Start();
+
+    private void Start(IapValidator validator = null)
     {
-        var container = new Container();
-        container.RegisterInstance(_money);
-        container.RegisterInstance(module);
-        container.BuildUp(module);
-        container.RegisterInstance(new CommandProcessor(new ISharedLogicModule[] { _money, module }) { Clock = () => _now });
-        ContainerHolder.Container = container;
-        typeof(SharedLogicCommand).GetField("_commandProcessor", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
-        return module;
+        ContainerHolder.Container = new Container();
+        if (validator != null)
+            ContainerHolder.Container.RegisterInstance(validator);
+        new LevelInitializer().Init();
+        M<CommandProcessor>().Clock = () => _now;
+        typeof(SharedLogicCommand).GetField("_commandProcessor", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+    }
+
+    private static T M<T>() => ContainerHolder.Container.Resolve<T>();
+
+    private class PaidValidator : IapValidator
+    {
+        public override IapValidateResult Validate(S.UnityPurchaseReceipt receipt) =>
+            new IapValidateResult { IsValid = true, TransactionId = receipt.TransactionID };
+    }
+
+    [Fact]
+    public void RegisterResult_VictoryGivesMoneyExperienceChestAndQuestProgress()
+    {
+        SharedLogicCommand.BattleResultsModule.RegisterResult(new S.BattleResult { Victory = true, Destroyed = 4 }, false);
+
+        Assert.True(M<MoneyModule>().Ingame > 0);
+        Assert.Equal(1, M<ExperienceModule>().Experience);
+        Assert.False(M<ChestSlotsModule>().SlotIsEmpty(0));
+        Assert.Equal(1, M<KingChestModule>().Stars);
+        Assert.Equal(1, M<QuestModule>().QuestStates().Single(q => q.Id == "battle_victory_1").Completed);
     }
 
     [Fact]
     public void GiveBonusToPlayer_RespectsCooldown()
     {
-        Setup(new BonusModuleLogic());
+        var money = M<MoneyModule>();
         SharedLogicCommand.BonusModuleLogic.GiveBonusToPlayer();
-        Assert.Equal(BonusModuleLogic.BonusAmount, _money.Ingame);
+        Assert.Equal(BonusModuleLogic.BonusAmount, money.Ingame);
 
         _now = _now.AddMinutes(1);
         SharedLogicCommand.BonusModuleLogic.GiveBonusToPlayer();
-        Assert.Equal(BonusModuleLogic.BonusAmount, _money.Ingame);
+        Assert.Equal(BonusModuleLogic.BonusAmount, money.Ingame);
 
         _now = _now.AddMinutes(3);
         SharedLogicCommand.BonusModuleLogic.GiveBonusToPlayer();
-        Assert.Equal(2 * BonusModuleLogic.BonusAmount, _money.Ingame);
+        Assert.Equal(2 * BonusModuleLogic.BonusAmount, money.Ingame);
     }
 
     [Fact]
     public void TryToSpend_RefusesWhatThePlayerCannotPay()
     {
-        Setup(new BonusModuleLogic());
-        _money.AddIngame(50);
+        var money = M<MoneyModule>();
+        money.AddIngame(50);
         Assert.False(SharedLogicCommand.MoneyModule.TryToSpend(60, 0));
         Assert.True(SharedLogicCommand.MoneyModule.TryToSpend(30, 0));
-        Assert.Equal(20, _money.Ingame);
+        Assert.Equal(20, money.Ingame);
+    }
+
+    [Fact]
+    public void UsePromo_GivesItsBonusOnce()
+    {
+        SharedLogicCommand.PromoModule.UsePromo("GIFT", "add_hard", "15");
+        SharedLogicCommand.PromoModule.UsePromo("GIFT", "add_hard", "15");
+        Assert.Equal(15, M<MoneyModule>().Real);
+    }
+
+    [Fact]
+    public void KingChest_OpensOnlyWithAllStars()
+    {
+        Assert.Null(SharedLogicCommand.KingChestModule.TryOpenChest());
+        M<KingChestModule>().State.Stars = KingChestModule.MaxStars;
+        Assert.Equal(3, SharedLogicCommand.KingChestModule.TryOpenChest().Count);
+        Assert.Equal(0, M<KingChestModule>().Stars);
+    }
+
+    [Fact]
+    public void FreeStuff_DailyChestOncePerDay()
+    {
+        Assert.Equal(2, SharedLogicCommand.FreeStuffModule.GiveDailyChestToPlayer("chest_wood").Count);
+        Assert.Null(SharedLogicCommand.FreeStuffModule.GiveDailyChestToPlayer("chest_wood"));
+        _now = _now.AddDays(1);
+        Assert.NotNull(SharedLogicCommand.FreeStuffModule.GiveDailyChestToPlayer("chest_wood"));
+    }
+
+    [Fact]
+    public void Quest_CompletedGivesRevenueAndMovesToNextLevel()
+    {
+        SharedLogicCommand.QuestModule.IncrementQuestById("achievement_kills_1", 30);
+        SharedLogicCommand.QuestModule.GiveQuestRevenue("achievement_kills_1", true);
+
+        Assert.Equal(10, M<MoneyModule>().Real);
+        var next = M<QuestModule>().QuestStates().Single(q => q.Id == "achievement_kills_2");
+        Assert.Equal(5, next.Completed);
+    }
+
+    [Fact]
+    public void PremiumShop_ClaimsAPaidReceiptOnce()
+    {
+        var receipt = new S.UnityPurchaseReceipt { Store = "test", TransactionID = "t1", Payload = "p" };
+        SharedLogicCommand.PremiumShopModule.ClaimItem("hard_pack_1", receipt);
+        Assert.Equal(0, M<MoneyModule>().Real);
+
+        Start(new PaidValidator());
+        SharedLogicCommand.PremiumShopModule.ClaimItem("hard_pack_1", receipt);
+        SharedLogicCommand.PremiumShopModule.ClaimItem("hard_pack_1", receipt);
+        Assert.Equal(100, M<MoneyModule>().Real);
+    }
+
+    [Fact]
+    public void TokenShop_RefreshesDailyAndSellsEachSlotOnce()
+    {
+        var shop = M<TokenShopModule>();
+        SharedLogicCommand.TokenShopModule.RefreshShop();
+        var first = shop.GetItemInSlot(0).ItemDefId;
+        M<MoneyModule>().AddIngame(1000);
+        M<MoneyModule>().AddReal(100);
+        SharedLogicCommand.TokenShopModule.BuyCardInSlot(0);
+        SharedLogicCommand.TokenShopModule.BuyCardInSlot(0);
+
+        var def = M<DesertWars.DefinitionsContainer>().Defs.TokenShopItemDefDict[first];
+        Assert.Equal(def.Amount, M<MoneyModule>().Tokens(def.ItemId));
+        Assert.False(shop.CanRefresh(_now.AddHours(23)));
+        Assert.True(shop.CanRefresh(_now.AddDays(1)));
+    }
+
+    [Fact]
+    public void Upgrade_BoughtWithTokensAppliesWhenReady()
+    {
+        var money = M<MoneyModule>();
+        money.AddTokens("Sedan", 20);
+        money.AddIngame(200);
+        SharedLogicCommand.UpgradesModule.BuyUpgrade("Sedan_1");
+        SharedLogicCommand.UpgradesModule.UseReadyUpgrade();
+        Assert.Equal(0, M<CarsModule>().CurrentCarUpgrade.Level);
+
+        _now = _now.AddMinutes(10);
+        SharedLogicCommand.UpgradesModule.UseReadyUpgrade();
+        Assert.Equal(1, M<CarsModule>().CurrentCarUpgrade.Level);
+        Assert.Equal(0, money.Ingame);
+        Assert.Equal(0, money.Tokens("Sedan"));
+    }
+
+    [Fact]
+    public void ChestSlot_OpensAfterItsOpenTime()
+    {
+        Assert.True(SharedLogicCommand.ChestSlotsModule.AddChest());
+        Assert.True(SharedLogicCommand.ChestSlotsModule.StartOpeningChest(0));
+        Assert.Null(SharedLogicCommand.ChestSlotsModule.TryOpenChest(0, false));
+        _now = _now.AddMinutes(10);
+        Assert.Equal(2, SharedLogicCommand.ChestSlotsModule.TryOpenChest(0, false).Count);
+        Assert.True(M<ChestSlotsModule>().SlotIsEmpty(0));
     }
 }

@@ -56,4 +56,15 @@ namespace DraviBex.SharedLogicBase
 		public void Unsubscribe(Action<T1, T2> handler) { _handlers -= handler; }
 		public void Schedule(T1 first, T2 second) { _caller.Add(() => _handlers?.Invoke(first, second)); }
 	}
+
+	public class ScheduledAction<T1, T2, T3>
+	{
+		private readonly ScheduledActionCaller _caller;
+		private Action<T1, T2, T3> _handlers;
+
+		public ScheduledAction(ScheduledActionCaller caller) { _caller = caller; }
+		public void Subscribe(Action<T1, T2, T3> handler) { _handlers += handler; }
+		public void Unsubscribe(Action<T1, T2, T3> handler) { _handlers -= handler; }
+		public void Schedule(T1 first, T2 second, T3 third) { _caller.Add(() => _handlers?.Invoke(first, second, third)); }
+	}
 }

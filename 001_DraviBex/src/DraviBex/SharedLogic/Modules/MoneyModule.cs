@@ -1,11 +1,26 @@
 using System.Collections.Generic;
+using System.Linq;
 using MessagePack;
+using DraviBex.Serialization;
 using DraviBex.SharedLogicBase;
 
 namespace DraviBex.SharedLogic.Modules
 {
 	public class MoneyModule : SharedLogicModule<MoneyModuleState>
 	{
+		public const int HardToSoftRate = 10;
+
+		[GooglePageRef("BankCardsDefs")] [UnityDI.Dependency]
+		private List<BankCardsDef> _bankCards;
+
+		/// <summary>Scheduled with the money type and the amount missing when a spend is refused.</summary>
+		public ScheduledAction<string, MoneyType, int> OnOutOfMoney;
+
+		public MoneyModule()
+		{
+			OnOutOfMoney = new ScheduledAction<string, MoneyType, int>(ScheduledActionCaller);
+		}
+
 		public int Ingame => State.Ingame;
 
 		public int Real => State.Real;
@@ -26,15 +41,76 @@ namespace DraviBex.SharedLogic.Modules
 			State.Tokens[id] = current + amount;
 		}
 
+		public int Tokens(string id)
+		{
+			State.Tokens.TryGetValue(id, out var count);
+			return count;
+		}
+
+		/// <summary>Gives the ingame or real amount of a bought bank card.</summary>
+		public void ProceedPack(string skuId)
+		{
+			var card = _bankCards.First(c => c.Id == skuId);
+			if (card.ItemType == "ingame")
+				AddIngame(card.Amount);
+			else
+				AddReal(card.Amount);
+		}
+
 		[SharedCommand]
 		internal bool TryToSpend(int priceIngame, int priceReal)
 		{
 			if (State.Ingame < priceIngame || State.Real < priceReal)
+			{
+				if (State.Real < priceReal)
+					OnOutOfMoney.Schedule(null, MoneyType.Real, priceReal - State.Real);
+				else
+					OnOutOfMoney.Schedule(null, MoneyType.Ingame, priceIngame - State.Ingame);
 				return false;
+			}
 			State.Ingame -= priceIngame;
 			State.Real -= priceReal;
 			return true;
 		}
+
+		[SharedCommand]
+		internal bool ConvertHardToSoft(int toConvert)
+		{
+			if (toConvert <= 0 || State.Real < toConvert)
+				return false;
+			State.Real -= toConvert;
+			State.Ingame += toConvert * HardToSoftRate;
+			return true;
+		}
+
+		[SharedCommand]
+		internal void DebugAddSoft(int count)
+		{
+			if (SharedLogicSettings.IsDebug)
+				AddIngame(count);
+		}
+
+		[SharedCommand]
+		internal void DebugAddHard(int count)
+		{
+			if (SharedLogicSettings.IsDebug)
+				AddReal(count);
+		}
+
+		[SharedCommand]
+		internal void DebugAddTokens(string id, int count)
+		{
+			if (SharedLogicSettings.IsDebug)
+				AddTokens(id, count);
+		}
+	}
+
+	public enum MoneyType
+	{
+		Ingame,
+		Real,
+		SoftMoney = Ingame,
+		HardMoney = Real
 	}
 
 	[MessagePackObject]

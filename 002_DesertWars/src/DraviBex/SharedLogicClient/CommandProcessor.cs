@@ -3,19 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using MessagePack;
+using DraviBex.SharedLogicBase;
 
-namespace DraviBex.SharedLogicBase
+namespace DraviBex.SharedLogicClient
 {
-	[MessagePackObject]
-	public class CommandContainer
-	{
-		[Key(0)]
-		public int CommandId { get; set; }
-
-		[Key(1)]
-		public byte[] CommandData { get; set; }
-	}
-
 	/// <summary>
 	/// Runs serialized commands: reads the CommandContainer, turns CommandData into the payload type
 	/// that the CommandId names (S.Module_Method), finds the registered module of that name (or one
@@ -34,6 +25,18 @@ namespace DraviBex.SharedLogicBase
 			_modules.AddRange(modules);
 			foreach (var pair in CommandIds.All)
 				_payloadTypes[pair.Key] = typeof(CommandProcessor).Assembly.GetType("S." + pair.Value, true);
+		}
+
+		/// <summary>Packs the payload under its command id and runs it on the container's processor.</summary>
+		public static TResult Process<TResult, TPayload>(TPayload payload)
+		{
+			var container = new CommandContainer
+			{
+				CommandId = CommandIds.All.First(p => p.Value == typeof(TPayload).Name).Key,
+				CommandData = MessagePackSerializer.Serialize(payload)
+			};
+			return UnityDI.ContainerHolder.Container.Resolve<CommandProcessor>()
+				.ExecuteCommand<TResult>(MessagePackSerializer.Serialize(container), null);
 		}
 
 		public T ExecuteCommand<T>(byte[] serializedCommand, object context)

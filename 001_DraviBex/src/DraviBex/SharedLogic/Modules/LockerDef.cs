@@ -1,0 +1,10 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    [System.Serializable]
+    public class LockerDef
+    {
+		public string Id;
+
+		public int Level;
+    }
+}

@@ -1,0 +1,10 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    [System.Serializable]
+    public class PremiumPackDef
+    {
+		public string Id;
+
+		public int Days;
+    }
+}

@@ -1,0 +1,10 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    [System.Serializable]
+    public class PropertyDef : BaseItem
+    {
+		public int PriceIngame;
+
+		public int PriceReal;
+    }
+}

@@ -1,0 +1,30 @@
+namespace DraviBex.SharedLogic.Modules
+{
+    [System.Serializable]
+    public class QuestDef : BaseItem
+    {
+		public string QuestType;
+
+		public string QuestClass;
+
+		public int QuestGroupIndex;
+
+		public int Amount;
+
+		public string RevenueId;
+
+		public int CooldownTime;
+
+		public int MinLevel;
+
+		public int MaxLevel;
+
+		public bool CanBeGivenByRandom;
+
+		public bool KeepInState;
+
+		public string NextLevelQuestId;
+
+		public bool IsTutorial;
+    }
+}
