@@ -1,0 +1,106 @@
+/*
+ * Stand-in for Unity IAP's catalog and configuration types (ProductCatalog, ConfigurationBuilder,
+ * IDs, PayoutDefinition) and its Obfuscator: only the members the project calls. The store itself
+ * is not rebuilt. Obfuscator decodes nothing: it hands back no bytes, so the *Tangle data stays
+ * hidden.
+ */
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+
+namespace UnityEngine.Purchasing
+{
+    public enum ProductType { Consumable, NonConsumable, Subscription }
+
+    /// <summary>A product's id in each store, by store name.</summary>
+    public class IDs : Dictionary<string, string>
+    {
+        public new void Add(string id, params string[] stores)
+        {
+            foreach (var store in stores)
+                this[store] = id;
+        }
+    }
+
+    public class PayoutDefinition
+    {
+        public string typeString { get; }
+        public string subtype { get; }
+        public double quantity { get; }
+        public string data { get; }
+
+        public PayoutDefinition(string typeString, string subtype, double quantity, string data)
+        {
+            this.typeString = typeString;
+            this.subtype = subtype;
+            this.quantity = quantity;
+            this.data = data;
+        }
+    }
+
+    public class ProductDefinition
+    {
+        public string id;
+        public ProductType type;
+        public IDs storeSpecificIds;
+        public PayoutDefinition[] payouts;
+    }
+
+    public class ConfigurationBuilder
+    {
+        public readonly List<ProductDefinition> products = new List<ProductDefinition>();
+
+        public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs, PayoutDefinition[] payouts)
+        {
+            products.Add(new ProductDefinition { id = id, type = type, storeSpecificIds = storeIDs, payouts = payouts });
+            return this;
+        }
+    }
+
+    public class StoreID
+    {
+        public string store;
+        public string id;
+    }
+
+    public class ProductCatalogPayout
+    {
+        public string typeString;
+        public string subtype;
+        public double quantity;
+        public string data;
+    }
+
+    public class ProductCatalogItem
+    {
+        public string id;
+        public ProductType type;
+        public List<StoreID> allStoreIDs = new List<StoreID>();
+        public List<ProductCatalogPayout> Payouts = new List<ProductCatalogPayout>();
+    }
+
+    /// <summary>The products edited for the stores, read from the IAPProductCatalog resource.</summary>
+    public class ProductCatalog
+    {
+        public List<ProductCatalogItem> products = new List<ProductCatalogItem>();
+
+        public IEnumerable<ProductCatalogItem> allValidProducts => products.Where(p => !string.IsNullOrEmpty(p.id));
+
+        public static ProductCatalog LoadDefaultCatalog()
+        {
+            var asset = Resources.Load<TextAsset>("IAPProductCatalog");
+            return asset == null ? new ProductCatalog() : JsonConvert.DeserializeObject<ProductCatalog>(asset.text);
+        }
+    }
+}
+
+namespace UnityEngine.Purchasing.Security
+{
+    public static class Obfuscator
+    {
+        public static byte[] DeObfuscate(byte[] data, int[] order, int key)
+        {
+            return new byte[0];
+        }
+    }
+}
