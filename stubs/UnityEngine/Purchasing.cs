@@ -15,7 +15,7 @@ namespace UnityEngine.Purchasing
     /// <summary>A product's id in each store, by store name.</summary>
     public class IDs : Dictionary<string, string>
     {
-        public new void Add(string id, params string[] stores)
+        public void Add(string id, params string[] stores)
         {
             foreach (var store in stores)
                 this[store] = id;
