@@ -1,7 +1,8 @@
 /*
  * The example start: it does the engine's part only. It creates the game's objects, calls their
  * Awake and Init as the engine would, then feeds each input line to the game: "pause" and
- * "resume" are the app's pause events, and "Module.Method arg ..." is a press of the button that
+ * "resume" are the app's pause events, "notify DEF SECONDS" and "cancel DEF" reach the notification
+ * tracker, and "Module.Method arg ..." is a press of the button that
  * sends that SharedLogicCommand. After each line it prints the player's money and level.
  */
 using System;
@@ -34,6 +35,8 @@ public static class Program
                     Call(tracker, "OnApplicationPause", words[0] == "pause");
                 else if (words[0] == "notify")
                     tracker.ScheduleNotification(words[1], long.Parse(words[2]));
+                else if (words[0] == "cancel")
+                    tracker.RemoveAllWithDefId(words[1]);
                 else
                     Console.WriteLine("-> " + Show(Send(words[0], words.Skip(1).ToArray())));
             }
