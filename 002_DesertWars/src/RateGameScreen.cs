@@ -4,7 +4,7 @@
  * marked never to be rated again and the prompt closes.
  */
 using System.Collections;
-using DraviBex.SharedLogicClient.SharedLogicCommand;
+using static DraviBex.SharedLogicClient.SharedLogicCommand;
 using DraviBex.UI;
 using UnityDI;
 using UnityEngine;

@@ -104,3 +104,40 @@ namespace UnityEngine.Purchasing.Security
         }
     }
 }
+
+namespace UnityEngine.Purchasing
+{
+    /// <summary>A store product. The store is not reachable here: it has no price and no receipt.</summary>
+    public class Product
+    {
+        public ProductDefinition definition;
+        public decimal localizedPrice;
+        public string isoCurrencyCode = "";
+        public bool hasReceipt;
+    }
+
+    public class SubscriptionInfo
+    {
+        private readonly string _productId;
+        public SubscriptionInfo(string productId) { _productId = productId; }
+        public string getProductId() { return _productId; }
+    }
+
+    /// <summary>
+    /// Stand-in for the app store's billing behind Unity IAP: it lists the configured products
+    /// and answers every purchase as not paid.
+    /// </summary>
+    public class StoreController
+    {
+        public readonly Product[] all;
+
+        public StoreController(ConfigurationBuilder builder)
+        {
+            all = builder.products.Select(p => new Product { definition = p }).ToArray();
+        }
+
+        public Product WithID(string id) { return all.FirstOrDefault(p => p.definition.id == id); }
+
+        public bool InitiatePurchase(string id) { return false; }
+    }
+}

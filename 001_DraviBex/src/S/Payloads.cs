@@ -27,3 +27,27 @@ namespace S
 		public string Payload { get; set; }
 	}
 }
+
+namespace S
+{
+	/// <summary>A request for the game server; one of its parts is set.</summary>
+	[MessagePackObject]
+	public class Request
+	{
+		[Key(0)]
+		public SendFeedback SendFeedback { get; set; }
+	}
+
+	[MessagePackObject]
+	public class SendFeedback
+	{
+		[Key(0)]
+		public string caption { get; set; }
+
+		[Key(1)]
+		public string description { get; set; }
+
+		[Key(2)]
+		public string email { get; set; }
+	}
+}

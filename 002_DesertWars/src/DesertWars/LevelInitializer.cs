@@ -16,6 +16,14 @@ namespace DesertWars
     /// </summary>
     public class LevelInitializer
     {
+        /// <summary>The battle level that LoadLevel loads.</summary>
+        public string LevelName = "Desert_Cosmodrome";
+
+        public void LoadLevel()
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene(LevelName);
+        }
+
         public void Init()
         {
             var container = ContainerHolder.Container;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
@@ -13,6 +14,8 @@ namespace DraviBex.Localization
         private Dictionary<string, Dictionary<string, string>> _languages;
 
         public string Language { get; private set; } = "en";
+
+        public event Action OnChangeLocale;
 
         public string Get(string key)
         {

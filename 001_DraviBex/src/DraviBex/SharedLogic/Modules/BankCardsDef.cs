@@ -10,5 +10,8 @@ namespace DraviBex.SharedLogic.Modules
 		public string Price;
 
 		public bool IsExclusive;
+
+		/// <summary>The currency of the card, read from ItemType ("ingame" or "real").</summary>
+		public MoneyType MoneyType => (MoneyType) System.Enum.Parse(typeof(MoneyType), ItemType, true);
     }
 }

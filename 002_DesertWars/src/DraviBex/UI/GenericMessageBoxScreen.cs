@@ -1,0 +1,49 @@
+using System;
+using DraviBex.Localization;
+using UnityDI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DraviBex.UI
+{
+    /// <summary>What a message box says and does.</summary>
+    public class GenericMessageBoxDef
+    {
+        public string Caption;
+        public string Description;
+        public string ButtonALabel;
+        public Action ButtonAAction;
+        public bool AutoHide;
+    }
+
+    /// <summary>
+    /// The shared message box: Show fills the screen of the Gui with the def and shows it as a
+    /// dialog; its button runs the def's action and, for AutoHide, closes the box.
+    /// </summary>
+    public class GenericMessageBoxScreen : MonoBehaviour
+    {
+        [SerializeField] private Text _caption;
+        [SerializeField] private Text _description;
+        [SerializeField] private Text _buttonALabel;
+
+        private GenericMessageBoxDef _def;
+
+        public GenericMessageBoxDef Def => _def;
+
+        public static void Show(GenericMessageBoxDef def)
+        {
+            var screen = ContainerHolder.Container.Resolve<Gui>().Show<GenericMessageBoxScreen>();
+            screen._def = def;
+            screen._caption.text = def.Caption;
+            screen._description.text = def.Description;
+            screen._buttonALabel.text = def.ButtonALabel;
+        }
+
+        public void OnButtonAClick()
+        {
+            _def.ButtonAAction?.Invoke();
+            if (_def.AutoHide)
+                ContainerHolder.Container.Resolve<Gui>().Close(gameObject);
+        }
+    }
+}
