@@ -6,9 +6,14 @@
  * sends that SharedLogicCommand. After each line it prints the player's money and level.
  */
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using DesertWars;
+using DraviBex.UI;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
 using DraviBex.SharedLogic.Modules;
 using DraviBex.SharedLogicClient;
 using UnityDI;
@@ -22,6 +27,7 @@ public static class Program
         var tracker = new PushNotificationsTracker();
         Call(tracker, "Awake");
         tracker.Init();
+        var gui = Scene.Load();
 
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -37,6 +43,15 @@ public static class Program
                     tracker.ScheduleNotification(words[1], long.Parse(words[2]));
                 else if (words[0] == "cancel")
                     tracker.RemoveAllWithDefId(words[1]);
+                else if (words[0] == "open")
+                    typeof(Gui).GetMethod("Show").MakeGenericMethod(Scene.Screens.First(t => t.Name == words[1]))
+                        .Invoke(gui, new object[] { GuiScreenType.FullScreen, true });
+                else if (words[0] == "click")
+                    Click(gui, words[1], words.Skip(2).ToArray());
+                else if (words[0] == "type")
+                    Type(gui, words[1], string.Join(" ", words.Skip(2)));
+                else if (words[0] == "wait")
+                    Time.Advance(float.Parse(words[1], CultureInfo.InvariantCulture));
                 else
                     Console.WriteLine("-> " + Show(Send(words[0], words.Skip(1).ToArray())));
             }
@@ -44,6 +59,9 @@ public static class Program
             {
                 Console.WriteLine("error: " + (e.InnerException ?? e).Message);
             }
+            foreach (var screen in gui.GetComponentsInChildren<MonoBehaviour>().Where(c => c.transform.parent == gui.transform))
+                Console.WriteLine(screen.GetType().Name + ": " + string.Join(" | ", screen.GetComponentsInChildren<MonoBehaviour>()
+                    .Select(c => c is Text t ? t.text : c is TMP_Text tmp ? tmp.text : null).Where(t => !string.IsNullOrEmpty(t) && t != "0")));
             var money = ContainerHolder.Container.Resolve<MoneyModule>();
             Console.WriteLine($"ingame {money.Ingame}, real {money.Real}, level {ContainerHolder.Container.Resolve<ExperienceModule>().Level}");
         }
@@ -57,6 +75,33 @@ public static class Program
             ? new S.BattleResult { Victory = args[i] == "win", Destroyed = 3 }
             : Convert.ChangeType(args[i], p.ParameterType)).ToArray();
         return method.Invoke(null, values);
+    }
+
+    /// <summary>
+    /// A tap on a button of a shown object: "Type.Method" or "Type#N.Method" (the N-th shown one);
+    /// an argument that is a number picks that element of the object's list of the parameter's type.
+    /// </summary>
+    private static void Click(Gui gui, string target, string[] args)
+    {
+        var names = target.Split('.');
+        var typeAndIndex = names[0].Split('#');
+        var component = gui.GetComponentsInChildren<MonoBehaviour>()
+            .Where(c => c.GetType().Name == typeAndIndex[0]).ElementAt(typeAndIndex.Length > 1 ? int.Parse(typeAndIndex[1]) : 0);
+        var method = component.GetType().GetMethod(names[1]);
+        var values = method.GetParameters().Select((p, i) => typeof(Component).IsAssignableFrom(p.ParameterType)
+            ? ((Array) component.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                .First(f => f.FieldType == p.ParameterType.MakeArrayType()).GetValue(component)).GetValue(int.Parse(args[i]))
+            : Convert.ChangeType(args[i], p.ParameterType)).ToArray();
+        method.Invoke(component, values);
+    }
+
+    /// <summary>Typing into a field of a shown screen: "Screen.field text".</summary>
+    private static void Type(Gui gui, string target, string text)
+    {
+        var names = target.Split('.');
+        var screen = gui.GetComponentsInChildren<MonoBehaviour>().First(c => c.GetType().Name == names[0]);
+        var field = screen.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
+        field.GetType().GetProperty("text").SetValue(field, text);
     }
 
     private static string Show(object result)

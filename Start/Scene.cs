@@ -1,0 +1,98 @@
+/*
+ * The engine's scene loading, for the example start and the tests: it builds each screen's object
+ * with the children its serialized fields name (as the scene file would hold them), registers the
+ * Gui, purchaser and sprites in the container, then sends Awake and Start as the engine does.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using DesertWars;
+using DraviBex.Localization;
+using DraviBex.UI;
+using UnityDI;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scene
+{
+    public static readonly Type[] Screens =
+    {
+        typeof(BankScreen), typeof(ChangeNameScreen), typeof(ProfileScreen), typeof(RateGameScreen),
+        typeof(SendFeedbackScreen), typeof(AgreementPopup), typeof(LoadingScreen), typeof(GenericMessageBoxScreen)
+    };
+
+    /// <summary>Loads the menu scene; every screen starts hidden.</summary>
+    public static Gui Load()
+    {
+        var container = ContainerHolder.Container;
+        var purchaser = new DesertWarsPurchaser();
+        container.RegisterInstance(purchaser);
+        container.RegisterInstance<DraviBex.PremiumShop.Purchaser>(purchaser);
+        container.RegisterInstance(new GameObject("Sprites").AddComponent<SpritesDatabase>());
+        var gui = new GameObject("Gui").AddComponent<Gui>();
+        container.RegisterInstance(gui);
+        var screens = Screens.Select(t => (MonoBehaviour) Build(t, gui.transform, 0)).ToArray();
+        typeof(Gui).GetField("_screens", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(gui, screens);
+        purchaser.Init();
+        var all = gui.GetComponentsInChildren<MonoBehaviour>(true);
+        foreach (var behaviour in all)
+            Messages.Send(behaviour, "Awake");
+        foreach (var behaviour in all)
+            Messages.Send(behaviour, "Start");
+        foreach (var screen in screens)
+            screen.gameObject.SetActive(false);
+        return gui;
+    }
+
+    private static Component Build(Type type, Transform parent, int depth)
+    {
+        var go = new GameObject(type.Name);
+        go.transform.SetParent(parent);
+        var component = typeof(Transform).IsAssignableFrom(type) ? go.transform : go.AddComponent(type);
+        if (component is Selectable selectable)
+            selectable.targetGraphic = go.AddComponent<Image>();
+        if (component is LocalizeText)
+            go.AddComponent<Text>();
+        if (component is Text text)
+            text.text = "0";
+        for (var t = type; t != typeof(MonoBehaviour) && t != typeof(Component) && depth < 3; t = t.BaseType)
+            foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (field.GetCustomAttribute<SerializeField>() != null || field.IsPublic && field.GetCustomAttribute<NonSerializedAttribute>() == null)
+                {
+                    var value = Value(field.FieldType, field.Name, go.transform, depth);
+                    if (value != null)
+                        field.SetValue(component, value);
+                }
+        return component;
+    }
+
+    /// <summary>A field's object from the scene: a child, five of them for a list, or blank art.</summary>
+    private static object Value(Type type, string name, Transform parent, int depth)
+    {
+        if (type.IsArray && Value(type.GetElementType(), name, parent, depth) != null)
+        {
+            var list = Array.CreateInstance(type.GetElementType(), 5);
+            for (var i = 0; i < list.Length; i++)
+                list.SetValue(Value(type.GetElementType(), name + i, parent, depth), i);
+            return list;
+        }
+        if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+            return Build(type, parent, depth + 1);
+        if (type == typeof(GameObject))
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent);
+            return go;
+        }
+        if (typeof(UnityEngine.Object).IsAssignableFrom(type) && !type.IsAbstract)
+            return Activator.CreateInstance(type) is UnityEngine.Object art ? Named(art, name) : null;
+        return null;
+    }
+
+    private static UnityEngine.Object Named(UnityEngine.Object art, string name)
+    {
+        art.name = name;
+        return art;
+    }
+}

@@ -1,0 +1,82 @@
+using System.Linq;
+using System.Reflection;
+using DesertWars;
+using DraviBex.ServerClientUtils;
+using DraviBex.SharedLogic.Modules;
+using DraviBex.SharedLogicClient;
+using DraviBex.UI;
+using UnityDI;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ScreenTests
+{
+    private readonly Gui _gui;
+
+    public ScreenTests()
+    {
+        ContainerHolder.Container = new Container();
+        new LevelInitializer().Init();
+        typeof(SharedLogicCommand).GetField("_commandProcessor", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        _gui = Scene.Load();
+    }
+
+    private static T Field<T>(object screen, string name) =>
+        (T) screen.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
+
+    [Fact]
+    public void BankScreen_ListsACardPerDefinitionInItsMoneyList()
+    {
+        var bank = _gui.Show<BankScreen>();
+        var real = Field<RectTransform>(bank, "_realContainer").GetComponentsInChildren<BankScreenItem>();
+        var ingame = Field<RectTransform>(bank, "_ingameContainer").GetComponentsInChildren<BankScreenItem>();
+
+        Assert.Equal("hard_pack_1", real.Single().Def.Id);
+        Assert.Equal("soft_pack_1", ingame.Single().Def.Id);
+        Assert.Equal("soft_pack_1_name", ingame.Single().GetComponentsInChildren<Text>()[0].text);
+        Assert.Empty(ContainerHolder.Container.Resolve<DesertWarsPurchaser>().GetActiveSubscriptionInfo()?.getProductId() ?? "");
+    }
+
+    [Theory]
+    [InlineData("", "Error: empty name")]
+    [InlineData("Bob", "Name is too short, 5 symbols at least")]
+    [InlineData("ThirteenChars", "Your name is too long. You can use only 12 symbols")]
+    [InlineData("theadmin", "You can't use this name. Pick another one.")]
+    public void ChangeNameScreen_StopsAtTheFirstFailingCheck(string name, string status)
+    {
+        var screen = _gui.Show<ChangeNameScreen>();
+        Field<InputField>(screen, "_inputField").text = name;
+        screen.TrySetNewName();
+        Assert.Equal(status, Field<Text>(screen, "_statusLine").text);
+    }
+
+    [Fact]
+    public void RateGameScreen_HighRatingOpensTheStoreAndLowOneTheFeedbackForm()
+    {
+        var rate = _gui.Show<RateGameScreen>();
+        var stars = Field<Button[]>(rate, "_stars");
+        rate.OnRatingStarClick(stars[3]);
+        Time.Advance(0.5f);
+        Assert.StartsWith("market://", Application.OpenedUrls.Last());
+        Assert.Equal(Color.gray, stars[4].targetGraphic.color);
+        Assert.False(rate.gameObject.activeSelf);
+        Assert.True(ContainerHolder.Container.Resolve<RateGameModule>().State.Never);
+
+        _gui.Show<RateGameScreen>().OnRatingStarClick(stars[1]);
+        Time.Advance(0.5f);
+        Assert.True(_gui.Get<SendFeedbackScreen>().gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SendFeedbackScreen_QueuesTheFeedbackAndThanks()
+    {
+        var screen = _gui.Show<SendFeedbackScreen>();
+        Field<TMPro.TMP_InputField>(screen, "_feedback").text = "Great game";
+        screen.Send();
+
+        Assert.Equal("Great game", ContainerHolder.Container.Resolve<RequestQueue>().Pending.Single().Request.SendFeedback.description);
+        Assert.Equal("ThanksForFeedback", _gui.Get<GenericMessageBoxScreen>().Def.Description);
+        Assert.False(screen.gameObject.activeSelf);
+    }
+}
