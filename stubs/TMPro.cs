@@ -9,6 +9,9 @@ namespace TMPro
     public class TMP_Text : MaskableGraphic
     {
         public virtual string text { get; set; }
+
+        public void SetText(string value) { text = value; }
+        public void SetText(System.Text.StringBuilder value) { text = value.ToString(); }
     }
 
     public class TextMeshProUGUI : TMP_Text { }

@@ -15,3 +15,7 @@ namespace UnityEngine.SceneManagement
         }
     }
 }
+
+namespace UnityEngine.SocialPlatforms
+{
+}

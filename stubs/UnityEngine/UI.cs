@@ -64,6 +64,8 @@ namespace UnityEngine.UI
 
     public class Graphic : UIBehaviour
     {
+        public RectTransform rectTransform => (RectTransform) transform;
+
         public virtual Color color { get; set; } = Color.white;
     }
 

@@ -16,6 +16,8 @@ namespace DesertWars
         }
 
         public static void OnTutorialStatStep(string step) { Log("TutorialStep", step); }
+
+        public static void OnVideoWatched(string screen, string reason, string item) { Log("VideoWatched", screen, reason, item); }
     }
 
     /// <summary>Names that may not be chosen, one per line in the BadWords resource.</summary>
