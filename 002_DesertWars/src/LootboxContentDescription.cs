@@ -8,4 +8,9 @@ public class LootboxContentDescription
     public Color Color;
     public string Car;
     public string Weapon;
+
+    public string GetHexColor()
+    {
+        return DraviBex.Utils.ColorUnitls.ColorToHex(Color);
+    }
 }

@@ -1,7 +1,9 @@
 /*
  * Stand-in for UnityEngine.Resources and TextAsset: Load<TextAsset>(name) reads the file of that
- * name (any extension) from the Resources folder beside the program.
+ * name (any extension) from the Resources folder beside the program. Load(name) hands back the
+ * prefab the scene registered under that name in Prefabs.
  */
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -14,6 +16,10 @@ namespace UnityEngine
 
     public static class Resources
     {
+        public static readonly Dictionary<string, Object> Prefabs = new Dictionary<string, Object>();
+
+        public static Object Load(string path) { return Prefabs.TryGetValue(path, out var prefab) ? prefab : null; }
+
         public static T Load<T>(string path) where T : class
         {
             var folder = Path.Combine(System.AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");

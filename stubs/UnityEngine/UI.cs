@@ -41,6 +41,13 @@ namespace UnityEngine.EventSystems
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
+        public RaycastResult pointerCurrentRaycast { get; set; }
+    }
+
+    /// <summary>What the pointer is over; the start names the object it taps.</summary>
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
     }
 
     public interface IEventSystemHandler { }

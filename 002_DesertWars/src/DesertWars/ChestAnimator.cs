@@ -1,4 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
+using DraviBex.Localization;
+using TMPro;
+using UnityDI;
 using DraviBex.Chests;
 using DraviBex.SharedLogic.Modules;
 using UnityEngine;
@@ -32,6 +36,31 @@ namespace DesertWars
             foreach (var reward in rewards)
                 Instantiate(_rewardPrefab, _rewardContainer, false).Draw(reward);
         }
+    }
+
+    /// <summary>Shows what an opened chest gave: the chest's name and one line per reward.</summary>
+    public class ChestPopupScreen : MonoBehaviour
+    {
+        [Dependency] private LocalizationData _localizationData;
+        [SerializeField] private TextMeshProUGUI _chestName;
+        [SerializeField] private TextMeshProUGUI _rewards;
+
+        public void ShowRewards(string chestName, List<ChestsRewardDef> rewards)
+        {
+            ContainerHolder.Container.BuildUp(this);
+            _chestName.text = _localizationData.Get(chestName);
+            _rewards.text = string.Join("\n", rewards.Select(r => r.Amount + " " + _localizationData.Get(r.ItemId ?? r.ItemType)));
+        }
+    }
+
+    /// <summary>Tells how the king chest is earned, while it cannot be opened yet.</summary>
+    public class SuperChestPopupScreen : MonoBehaviour
+    {
+    }
+
+    /// <summary>Offers the premium subscription.</summary>
+    public class PremiumScreen : MonoBehaviour
+    {
     }
 
     /// <summary>Runs the coroutines of objects that may be hidden while they wait.</summary>

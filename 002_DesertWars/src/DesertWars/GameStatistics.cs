@@ -18,6 +18,23 @@ namespace DesertWars
         public static void OnTutorialStatStep(string step) { Log("TutorialStep", step); }
 
         public static void OnVideoWatched(string screen, string reason, string item) { Log("VideoWatched", screen, reason, item); }
+
+        public static void OnShopItemClick(string itemId, string cameFrom, int session) { Log("ShopItemClick", itemId, cameFrom, session); }
+
+        public static void OnBattleStarted(string carId, string weaponId, int carLevel, int weaponLevel, string mode, int bots, string matchGuid, int session)
+        {
+            Log("BattleStarted", carId, weaponId, carLevel, weaponLevel, mode, bots, matchGuid, session);
+        }
+
+        public static void OnBattleEnded(string carId, string weaponId, string mode, bool victory, int seconds, int score, int frags, int deaths, string matchGuid)
+        {
+            Log("BattleEnded", carId, weaponId, mode, victory, seconds, score, frags, deaths, matchGuid);
+        }
+
+        public static void OnBattleAbandoned(int seconds, string abandonType, int frags, int deaths, int score, string carId, string weaponId, string matchGuid)
+        {
+            Log("BattleAbandoned", seconds, abandonType, frags, deaths, score, carId, weaponId, matchGuid);
+        }
     }
 
     /// <summary>Names that may not be chosen, one per line in the BadWords resource.</summary>

@@ -8,7 +8,7 @@
  */
 using System;
 using System.Collections;
-using CarScript;
+using static DesertWars.CarScript;
 using DraviBex;
 using DraviBex.SharedLogic.Modules;
 using DraviBex.UI;

@@ -19,6 +19,7 @@ using DraviBex.SharedLogic.Events;
 using DraviBex.SharedLogic.Modules;
 using DraviBex.SharedLogicClient;
 using DraviBex.UI;
+using DraviBex.Utils;
 using TMPro;
 using UnityDI;
 using UnityEngine;

@@ -24,5 +24,12 @@ namespace DraviBex.Localization
                     Resources.Load<TextAsset>("Localization").text);
             return key != null && _languages[Language].TryGetValue(key, out var text) ? text : key;
         }
+
+        /// <summary>The text of the key filled with the values, made in the builder.</summary>
+        public string Format(string key, System.Text.StringBuilder builder, params object[] values)
+        {
+            builder.Length = 0;
+            return builder.AppendFormat(Get(key), values).ToString();
+        }
     }
 }

@@ -9,9 +9,17 @@ namespace DraviBex.Utils
     {
         public static readonly StringBuilder builder = new StringBuilder();
 
-        public static string ToStringFast(int value)
+        public static string ToStringFast(this int value)
         {
             return value.ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Appends the time left as hours, minutes and seconds to the builder.</summary>
+        public static void ConcatTime(System.TimeSpan time, DraviBex.Localization.LocalizationData localization)
+        {
+            builder.Append(' ').Append((int) time.TotalHours).Append(localization.Get("h"))
+                .Append(' ').Append(time.Minutes).Append(localization.Get("m"))
+                .Append(' ').Append(time.Seconds).Append(localization.Get("s"));
         }
     }
 
@@ -46,5 +54,17 @@ public static class GameObjectExtensions
     {
         if (gameObject.activeSelf != value)
             gameObject.SetActive(value);
+    }
+
+    /// <summary>The first object under this one, at any depth, that has the name.</summary>
+    public static GameObject FindInChildren(this GameObject gameObject, string name)
+    {
+        foreach (Transform child in gameObject.transform)
+        {
+            var found = child.gameObject.name == name ? child.gameObject : child.gameObject.FindInChildren(name);
+            if (found != null)
+                return found;
+        }
+        return null;
     }
 }

@@ -7,7 +7,9 @@ namespace DraviBex.SharedLogic.Modules
 
 		public int PriceIngame;
 
-		public int PriceReal;
+		public int ImmediatelyOpenCost;
+
+		public int ChestRarity => Rarity;
 
 		public int OpenTime;
     }

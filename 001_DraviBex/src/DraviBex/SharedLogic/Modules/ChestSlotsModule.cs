@@ -132,7 +132,7 @@ namespace DraviBex.SharedLogic.Modules
 				return null;
 			var chest = _chestModule.GetChestByTag(State.Slots[slotIndex].ChestTag);
 			if (IsOpened(slotIndex) || isPremium && _premiumModule.SubscriptionCheck()
-			    || _moneyModule.TryToSpend(0, chest.PriceReal))
+			    || _moneyModule.TryToSpend(0, chest.ImmediatelyOpenCost))
 				return OpenSlot(slotIndex);
 			return null;
 		}

@@ -38,7 +38,7 @@ namespace DraviBex.SharedLogic.Modules
 		internal List<ChestsRewardDef> BuyChestByTag(string chestTag)
 		{
 			var chest = GetChestByTag(chestTag);
-			if (chest == null || !_moneyModule.TryToSpend(chest.PriceIngame, chest.PriceReal))
+			if (chest == null || !_moneyModule.TryToSpend(chest.PriceIngame, chest.ImmediatelyOpenCost))
 				return null;
 			return GiveChest(chest);
 		}

@@ -12,7 +12,9 @@ namespace DraviBex.SharedLogic.Modules
         public enum CooldownTypes
         {
             Chest,
-            Hard
+            Daily = Chest,
+            Hard,
+            Weekly = Hard
         }
 
         private static readonly ILog Log = LogManager.GetLogger(typeof(FreeStuffModule));

@@ -31,7 +31,7 @@ namespace DraviBex.SharedLogic.Modules
 		{
 			var def = _premiumPacks.First(p => p.Id == skuId);
 			var start = Math.Max(State.PremiumEndTimestamp, CommandTimestamp.Ticks);
-			State.PremiumEndTimestamp = start + TimeSpan.FromDays(def.Days).Ticks;
+			State.PremiumEndTimestamp = start + TimeSpan.FromDays(def.Duration).Ticks;
 			OnBuyPremium.Schedule();
 		}
 	}

@@ -5,6 +5,8 @@ namespace DraviBex.SharedLogic.Modules
     {
 		public string Id;
 
-		public int Days;
+		public int Duration;
+
+		public string Icon;
     }
 }

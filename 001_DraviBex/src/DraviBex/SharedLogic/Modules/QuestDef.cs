@@ -26,5 +26,10 @@ namespace DraviBex.SharedLogic.Modules
 		public string NextLevelQuestId;
 
 		public bool IsTutorial;
+
+		public bool AlwaysVisible;
+
+		/// <summary>Added to the amount and the progress that the quest shows.</summary>
+		public int AmountOffset;
     }
 }

@@ -26,7 +26,9 @@ namespace DraviBex.SharedLogic.Modules
 		public ScheduledAction<string, float> OnQuestCompletedIncrement;
 		public ScheduledAction<QuestDef> OnQuestCompleted;
 		public ScheduledAction OnListChanged;
-		public ScheduledAction<string> OnRerollFailed;
+		public ScheduledAction<TimeSpan> OnRerollFailed;
+		public ScheduledAction<string> OnQuestError;
+		public ScheduledAction OnTimeUpdated;
 
 		protected QuestModule()
 		{
@@ -34,7 +36,9 @@ namespace DraviBex.SharedLogic.Modules
 			OnQuestCompletedIncrement = new ScheduledAction<string, float>(ScheduledActionCaller);
 			OnQuestCompleted = new ScheduledAction<QuestDef>(ScheduledActionCaller);
 			OnListChanged = new ScheduledAction(ScheduledActionCaller);
-			OnRerollFailed = new ScheduledAction<string>(ScheduledActionCaller);
+			OnRerollFailed = new ScheduledAction<TimeSpan>(ScheduledActionCaller);
+			OnQuestError = new ScheduledAction<string>(ScheduledActionCaller);
+			OnTimeUpdated = new ScheduledAction(ScheduledActionCaller);
 		}
 
 		protected List<QuestState> _questStates => State.Quests;
@@ -57,9 +61,9 @@ namespace DraviBex.SharedLogic.Modules
 			return def.MinLevel <= PlayerLevel && PlayerLevel <= def.MaxLevel;
 		}
 
-		public List<QuestState> QuestStates()
+		public QuestState[] QuestStates()
 		{
-			return _questStates;
+			return _questStates.ToArray();
 		}
 
 		public bool AnyCompletedQuests => _questStates.Any(q => IsCompleted(q) && !q.RevenueUsed);
@@ -71,8 +75,26 @@ namespace DraviBex.SharedLogic.Modules
 
 		public bool IsQuestInCooldown(DateTime now, string questId)
 		{
+			return CooldownLeft(now, questId) > TimeSpan.Zero;
+		}
+
+		private TimeSpan CooldownLeft(DateTime now, string questId)
+		{
 			var state = _questStates.FirstOrDefault(q => q.Id == questId);
-			return state != null && now.Ticks < state.Timestamp + TimeSpan.FromSeconds(_questDefsDictionary[questId].CooldownTime).Ticks;
+			return state == null ? TimeSpan.Zero : TimeSpan.FromTicks(state.Timestamp + TimeSpan.FromSeconds(_questDefsDictionary[questId].CooldownTime).Ticks - now.Ticks);
+		}
+
+		/// <summary>True when a quest of the class is neither completed nor in cooldown.</summary>
+		public bool HasQuestsToReroll(DateTime now, string questClass)
+		{
+			return _questStates.Any(q => _questDefsDictionary[q.Id].QuestClass == questClass && !IsCompleted(q) && !IsQuestInCooldown(now, q.Id));
+		}
+
+		/// <summary>Reports each quest in the state that has no definition.</summary>
+		public void CheckQuestErrors()
+		{
+			foreach (var state in _questStates.Where(q => !_questDefsDictionary.ContainsKey(q.Id)))
+				OnQuestError.Schedule("Not found quest def: " + state.Id);
 		}
 
 		internal void IncrementQuestByType(string questType, int delta)
@@ -91,10 +113,11 @@ namespace DraviBex.SharedLogic.Modules
 
 		protected internal void CheckCompletion(DateTime time)
 		{
+			OnTimeUpdated.Schedule();
 			foreach (var state in _questStates)
-				if (IsCompleted(state) && !state.CompletionNotified)
+				if (IsCompleted(state) && !state.CompleteRegistred)
 				{
-					state.CompletionNotified = true;
+					state.CompleteRegistred = true;
 					OnQuestCompleted.Schedule(_questDefsDictionary[state.Id]);
 				}
 		}
@@ -150,7 +173,7 @@ namespace DraviBex.SharedLogic.Modules
 			var state = _questStates.FirstOrDefault(q => q.Id == questId);
 			if (state == null || IsCompleted(state) || IsQuestInCooldown(CommandTimestamp, questId))
 			{
-				OnRerollFailed.Schedule(questId);
+				OnRerollFailed.Schedule(CooldownLeft(CommandTimestamp, questId));
 				return;
 			}
 			ReplaceQuestOnNewRandom(questId, CommandTimestamp);
@@ -176,7 +199,7 @@ namespace DraviBex.SharedLogic.Modules
 		[Key(2)] public int Completed;
 		[Key(3)] public string AdditionalQuestParameter;
 		[Key(4)] public bool RevenueUsed;
-		[Key(5)] public bool CompletionNotified;
+		[Key(5)] public bool CompleteRegistred;
 	}
 }
 
