@@ -19,7 +19,9 @@ public static class Scene
     public static readonly Type[] Screens =
     {
         typeof(BankScreen), typeof(ChangeNameScreen), typeof(ProfileScreen), typeof(RateGameScreen),
-        typeof(SendFeedbackScreen), typeof(AgreementPopup), typeof(LoadingScreen), typeof(GenericMessageBoxScreen)
+        typeof(SendFeedbackScreen), typeof(AgreementPopup), typeof(LoadingScreen), typeof(GenericMessageBoxScreen),
+        typeof(HUD), typeof(RespawnScreen), typeof(MatchStatisticScreen), typeof(VictoryScreen), typeof(DefeatScreen),
+        typeof(ResultsScreen), typeof(ChestPopupScreen)
     };
 
     /// <summary>Loads the menu scene; every screen starts hidden.</summary>
@@ -30,6 +32,11 @@ public static class Scene
         container.RegisterInstance(purchaser);
         container.RegisterInstance<DraviBex.PremiumShop.Purchaser>(purchaser);
         container.RegisterInstance(new GameObject("Sprites").AddComponent<SpritesDatabase>());
+        var rarity = new GameObject("Rarity").AddComponent<Rarity>();
+        typeof(Rarity).GetField("_rarityContainers", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(rarity,
+            new[] { Color.white, new Color(0.3f, 0.6f, 1f), new Color(0.7f, 0.3f, 1f), new Color(1f, 0.8f, 0.2f) }
+                .Select(c => new LootboxContentDescription { Color = c }).ToArray());
+        container.RegisterInstance(rarity);
         var gui = new GameObject("Gui").AddComponent<Gui>();
         container.RegisterInstance(gui);
         var screens = Screens.Select(t => (MonoBehaviour) Build(t, gui.transform, 0)).ToArray();
@@ -83,6 +90,8 @@ public static class Scene
         {
             var go = new GameObject(name);
             go.transform.SetParent(parent);
+            if (name.EndsWith("Button"))
+                go.AddComponent<Button>();
             return go;
         }
         if (typeof(UnityEngine.Object).IsAssignableFrom(type) && !type.IsAbstract)

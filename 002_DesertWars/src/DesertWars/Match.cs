@@ -140,9 +140,9 @@ namespace DesertWars
 
         public ScoreboardState State { get; private set; } = new ScoreboardState();
 
-        public ScoreboardStateHolder(PhotonServerInterface server)
+        public ScoreboardStateHolder()
         {
-            server.OnServerMessage += message =>
+            ContainerHolder.Container.Resolve<PhotonServerInterface>().OnServerMessage += message =>
             {
                 if (message.ScoreboardState == null)
                     return;
