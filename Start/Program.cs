@@ -6,6 +6,7 @@
  * sends that SharedLogicCommand. After each line it prints the player's money and level.
  */
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -50,8 +51,13 @@ public static class Program
                     Click(gui, words[1], words.Skip(2).ToArray());
                 else if (words[0] == "type")
                     Type(gui, words[1], string.Join(" ", words.Skip(2)));
+                else if (words[0] == "match")
+                    LoadBattle();
+                else if (words[0] == "server")
+                    ContainerHolder.Container.Resolve<PhotonServerInterface>().Receive(ServerMessage(words[1], words.Skip(2)));
                 else if (words[0] == "wait")
-                    Time.Advance(float.Parse(words[1], CultureInfo.InvariantCulture));
+                    for (var left = float.Parse(words[1], CultureInfo.InvariantCulture); left > 0; left -= 0.1f)
+                        Time.Advance(Math.Min(0.1f, left));
                 else
                     Console.WriteLine("-> " + Show(Send(words[0], words.Skip(1).ToArray())));
             }
@@ -102,6 +108,34 @@ public static class Program
         var screen = gui.GetComponentsInChildren<MonoBehaviour>().First(c => c.GetType().Name == names[0]);
         var field = screen.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
         field.GetType().GetProperty("text").SetValue(field, text);
+    }
+
+    /// <summary>The battle scene of a GrabPoints match in a room the local player has joined.</summary>
+    private static void LoadBattle()
+    {
+        PhotonNetwork.room = new Room { MaxPlayers = 4 };
+        PhotonNetwork.room.CustomProperties["Guid"] = Guid.NewGuid().ToString();
+        PhotonNetwork.player.Team = TestPlugins.DesertWars.Protobuff.Team.Alpha;
+        GameModePicker.GameMode = GameMode.GrabPoints;
+        var mode = new GameObject("GrabPoints").AddComponent<GrabPointsGameMode>();
+        typeof(GameModeBase).GetField("_cubeSpawnPoints", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mode, new CubeSpawnPoint[0]);
+        Messages.Send(mode, "Awake");
+        Messages.Send(mode, "Start");
+    }
+
+    /// <summary>"Name Field=value ...": a server message with that part set.</summary>
+    private static TestPlugins.DesertWars.Protobuff.DesertWarsServerMessage ServerMessage(string name, IEnumerable<string> values)
+    {
+        var message = new TestPlugins.DesertWars.Protobuff.DesertWarsServerMessage();
+        var part = typeof(TestPlugins.DesertWars.Protobuff.DesertWarsServerMessage).GetField(name);
+        var body = Activator.CreateInstance(part.FieldType);
+        foreach (var pair in values.Select(v => v.Split('=')))
+        {
+            var field = part.FieldType.GetField(pair[0]);
+            field.SetValue(body, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, pair[1]) : Convert.ChangeType(pair[1], field.FieldType));
+        }
+        part.SetValue(message, body);
+        return message;
     }
 
     private static string Show(object result)
