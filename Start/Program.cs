@@ -52,7 +52,7 @@ public static class Program
                 else if (words[0] == "type")
                     Type(gui, words[1], string.Join(" ", words.Skip(2)));
                 else if (words[0] == "match")
-                    LoadBattle();
+                    Scene.LoadBattle();
                 else if (words[0] == "server")
                     ContainerHolder.Container.Resolve<PhotonServerInterface>().Receive(ServerMessage(words[1], words.Skip(2)));
                 else if (words[0] == "wait")
@@ -108,19 +108,6 @@ public static class Program
         var screen = gui.GetComponentsInChildren<MonoBehaviour>().First(c => c.GetType().Name == names[0]);
         var field = screen.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
         field.GetType().GetProperty("text").SetValue(field, text);
-    }
-
-    /// <summary>The battle scene of a GrabPoints match in a room the local player has joined.</summary>
-    private static void LoadBattle()
-    {
-        PhotonNetwork.room = new Room { MaxPlayers = 4 };
-        PhotonNetwork.room.CustomProperties["Guid"] = Guid.NewGuid().ToString();
-        PhotonNetwork.player.Team = TestPlugins.DesertWars.Protobuff.Team.Alpha;
-        GameModePicker.GameMode = GameMode.GrabPoints;
-        var mode = new GameObject("GrabPoints").AddComponent<GrabPointsGameMode>();
-        typeof(GameModeBase).GetField("_cubeSpawnPoints", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mode, new CubeSpawnPoint[0]);
-        Messages.Send(mode, "Awake");
-        Messages.Send(mode, "Start");
     }
 
     /// <summary>"Name Field=value ...": a server message with that part set.</summary>

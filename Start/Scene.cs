@@ -52,6 +52,19 @@ public static class Scene
         return gui;
     }
 
+    /// <summary>The battle scene of a GrabPoints match in a room the local player has joined.</summary>
+    public static void LoadBattle()
+    {
+        PhotonNetwork.room = new Room { MaxPlayers = 4 };
+        PhotonNetwork.room.CustomProperties["Guid"] = Guid.NewGuid().ToString();
+        PhotonNetwork.player.Team = TestPlugins.DesertWars.Protobuff.Team.Alpha;
+        GameModePicker.GameMode = GameMode.GrabPoints;
+        var mode = new GameObject("GrabPoints").AddComponent<GrabPointsGameMode>();
+        typeof(GameModeBase).GetField("_cubeSpawnPoints", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mode, new CubeSpawnPoint[0]);
+        Messages.Send(mode, "Awake");
+        Messages.Send(mode, "Start");
+    }
+
     private static Component Build(Type type, Transform parent, int depth)
     {
         var go = new GameObject(type.Name);

@@ -8,6 +8,7 @@ using DraviBex.UI;
 using UnityDI;
 using UnityEngine;
 using UnityEngine.UI;
+using TestPlugins.DesertWars.Protobuff;
 using Xunit;
 
 public class ScreenTests
@@ -78,5 +79,29 @@ public class ScreenTests
         Assert.Equal("Great game", ContainerHolder.Container.Resolve<RequestQueue>().Pending.Single().Request.SendFeedback.description);
         Assert.Equal("ThanksForFeedback", _gui.Get<GenericMessageBoxScreen>().Def.Description);
         Assert.False(screen.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Match_RunsFromInitPlayerThroughFinishMatchIntoTheResultsScreen()
+    {
+        Scene.LoadBattle();
+        var server = ContainerHolder.Container.Resolve<PhotonServerInterface>();
+
+        server.Receive(new DesertWarsServerMessage { InitPlayer = new InitPlayer() });
+        server.Receive(new DesertWarsServerMessage { Skirmish = new Skirmish { WarmupDuration = 30 } });
+        server.Receive(new DesertWarsServerMessage { PrepareToStart = new PrepareToStart() });
+        server.Receive(new DesertWarsServerMessage { StartMatch = new StartMatch() });
+        var score = new ScoreboardState { AlphaScore = 5 };
+        score.Players.Add(new PlayerScore { PlayerId = 1, Team = Team.Alpha, Frags = 2, Score = 5, Pickups = 5 });
+        server.Receive(new DesertWarsServerMessage { ScoreboardState = score });
+        server.Receive(new DesertWarsServerMessage { FinishMatch = new FinishMatch { Winner = Team.Alpha } });
+        for (var i = 0; i < 20; i++)
+            Time.Advance(0.5f);
+
+        Assert.True(_gui.Get<ResultsScreen>().gameObject.activeSelf);
+        var results = ContainerHolder.Container.Resolve<BattleResultsModule>().Results;
+        Assert.True(results.Victory);
+        Assert.Equal(2, results.Destroyed);
+        Assert.True(results.MostPickups);
     }
 }

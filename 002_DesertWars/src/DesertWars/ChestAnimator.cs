@@ -45,9 +45,13 @@ namespace DesertWars
         [SerializeField] private TextMeshProUGUI _chestName;
         [SerializeField] private TextMeshProUGUI _rewards;
 
-        public void ShowRewards(string chestName, List<ChestsRewardDef> rewards)
+        private void Awake()
         {
             ContainerHolder.Container.BuildUp(this);
+        }
+
+        public void ShowRewards(string chestName, List<ChestsRewardDef> rewards)
+        {
             _chestName.text = _localizationData.Get(chestName);
             _rewards.text = string.Join("\n", rewards.Select(r => r.Amount + " " + _localizationData.Get(r.ItemId ?? r.ItemType)));
         }

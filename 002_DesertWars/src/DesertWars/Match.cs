@@ -163,10 +163,16 @@ namespace DesertWars
         public int GetDeaths(int playerId) => Line(playerId).Deaths;
         public int GetTeamScore(Team team) => team == Team.Alpha ? State.AlphaScore : State.BetaScore;
 
-        /// <summary>True when no one in the room has more frags and the player has any.</summary>
-        public bool IsMostFrags(int playerId) => GetFrags(playerId) > 0 && State.Players.All(p => p.Frags <= GetFrags(playerId));
+        /// <summary>True when no one in the room has more and the player has any.</summary>
+        public bool IsMostFrags(int playerId) => IsMost(playerId, p => p.Frags);
 
-        public bool IsMostPickups(int playerId) => Line(playerId).Pickups > 0 && State.Players.All(p => p.Pickups <= Line(playerId).Pickups);
+        public bool IsMostPickups(int playerId) => IsMost(playerId, p => p.Pickups);
+
+        private bool IsMost(int playerId, Func<PlayerScore, int> value)
+        {
+            var own = value(Line(playerId));
+            return own > 0 && State.Players.All(p => value(p) <= own);
+        }
     }
 
     /// <summary>Collects the local player's battle result that is registered at the match end.</summary>

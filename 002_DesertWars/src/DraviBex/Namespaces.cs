@@ -1,4 +1,4 @@
-// Namespaces that some client files import while using none of their types here.
+// Namespaces that some client files import; only DraviBex.Components holds a type they use.
 namespace DraviBex.SharedTimeUtils
 {
 }
