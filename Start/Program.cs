@@ -60,6 +60,7 @@ public static class Program
                         Time.Advance(Math.Min(0.1f, left));
                 else
                     Console.WriteLine("-> " + Show(Send(words[0], words.Skip(1).ToArray())));
+                Time.Advance(0);
             }
             catch (Exception e)
             {

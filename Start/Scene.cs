@@ -1,7 +1,7 @@
 /*
  * The engine's scene loading, for the example start and the tests: it builds each screen's object
  * with the children its serialized fields name (as the scene file would hold them), registers the
- * Gui, purchaser and sprites in the container, then sends Awake and Start as the engine does.
+ * Gui, purchaser and sprites in the container. The screens start hidden: each wakes up when shown.
  */
 using System;
 using System.Collections.Generic;
@@ -21,7 +21,7 @@ public static class Scene
         typeof(BankScreen), typeof(ChangeNameScreen), typeof(ProfileScreen), typeof(RateGameScreen),
         typeof(SendFeedbackScreen), typeof(AgreementPopup), typeof(LoadingScreen), typeof(GenericMessageBoxScreen),
         typeof(HUD), typeof(RespawnScreen), typeof(MatchStatisticScreen), typeof(VictoryScreen), typeof(DefeatScreen),
-        typeof(ResultsScreen), typeof(ChestPopupScreen)
+        typeof(ResultsScreen), typeof(ChestPopupScreen), typeof(PremiumShopScreen), typeof(QuestRewardPopupScreen), typeof(QuestScreen), typeof(ChatScreen)
     };
 
     /// <summary>Loads the menu scene; every screen starts hidden.</summary>
@@ -41,14 +41,16 @@ public static class Scene
         container.RegisterInstance(gui);
         var screens = Screens.Select(t => (MonoBehaviour) Build(t, gui.transform, 0)).ToArray();
         typeof(Gui).GetField("_screens", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(gui, screens);
+        var freeChest = Get<LootboxShopItem>(screens.OfType<PremiumShopScreen>().Single(), "_freeLootboxItemPrefab");
+        typeof(LootboxShopItem).GetField("_isFree", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(freeChest, true);
+        var chest = (ChestAnimator) Build(typeof(ChestAnimator), gui.transform, 0);
+        chest.gameObject.SetActive(false);
+        container.RegisterInstance(chest);
         purchaser.Init();
-        var all = gui.GetComponentsInChildren<MonoBehaviour>(true);
-        foreach (var behaviour in all)
-            Messages.Send(behaviour, "Awake");
-        foreach (var behaviour in all)
-            Messages.Send(behaviour, "Start");
         foreach (var screen in screens)
             screen.gameObject.SetActive(false);
+        Messages.WakeUp(gui.gameObject);
+        Time.Advance(0);
         return gui;
     }
 
@@ -61,9 +63,12 @@ public static class Scene
         GameModePicker.GameMode = GameMode.GrabPoints;
         var mode = new GameObject("GrabPoints").AddComponent<GrabPointsGameMode>();
         typeof(GameModeBase).GetField("_cubeSpawnPoints", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mode, new CubeSpawnPoint[0]);
-        Messages.Send(mode, "Awake");
-        Messages.Send(mode, "Start");
+        Messages.WakeUp(mode.gameObject);
+        Time.Advance(0);
     }
+
+    private static T Get<T>(object owner, string field) =>
+        (T) owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 
     private static Component Build(Type type, Transform parent, int depth)
     {
@@ -72,6 +77,8 @@ public static class Scene
         var component = typeof(Transform).IsAssignableFrom(type) ? go.transform : go.AddComponent(type);
         if (component is Selectable selectable)
             selectable.targetGraphic = go.AddComponent<Image>();
+        if (component is PremiumShopItemBase)
+            go.AddComponent<Button>();
         if (component is LocalizeText)
             go.AddComponent<Text>();
         if (component is Text text)
@@ -87,7 +94,10 @@ public static class Scene
         return component;
     }
 
-    /// <summary>A field's object from the scene: a child, five of them for a list, or blank art.</summary>
+    /// <summary>
+    /// A field's object from the scene: a child (of the game's one kind of an abstract type), five
+    /// of them for a list, or blank art.
+    /// </summary>
     private static object Value(Type type, string name, Transform parent, int depth)
     {
         if (type.IsArray && Value(type.GetElementType(), name, parent, depth) != null)
@@ -97,6 +107,8 @@ public static class Scene
                 list.SetValue(Value(type.GetElementType(), name + i, parent, depth), i);
             return list;
         }
+        if (typeof(Component).IsAssignableFrom(type) && type.IsAbstract)
+            type = type.Assembly.GetTypes().SingleOrDefault(t => type.IsAssignableFrom(t) && !t.IsAbstract) ?? type;
         if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
             return Build(type, parent, depth + 1);
         if (type == typeof(GameObject))

@@ -23,17 +23,25 @@ public class ScreenTests
         _gui = Scene.Load();
     }
 
+    /// <summary>Shows the screen and lets one frame pass, so that its Start has run.</summary>
+    private T Open<T>() where T : MonoBehaviour
+    {
+        var screen = _gui.Show<T>();
+        Time.Advance(0);
+        return screen;
+    }
+
     private static T Field<T>(object screen, string name) =>
         (T) screen.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
 
     [Fact]
     public void BankScreen_ListsACardPerDefinitionInItsMoneyList()
     {
-        var bank = _gui.Show<BankScreen>();
+        var bank = Open<BankScreen>();
         var real = Field<RectTransform>(bank, "_realContainer").GetComponentsInChildren<BankScreenItem>();
         var ingame = Field<RectTransform>(bank, "_ingameContainer").GetComponentsInChildren<BankScreenItem>();
 
-        Assert.Equal("hard_pack_1", real.Single().Def.Id);
+        Assert.Equal(new[] { "hard_pack_1", "hard_free" }, real.Select(i => i.Def.Id));
         Assert.Equal("soft_pack_1", ingame.Single().Def.Id);
         Assert.Equal("soft_pack_1_name", ingame.Single().GetComponentsInChildren<Text>()[0].text);
         Assert.Empty(ContainerHolder.Container.Resolve<DesertWarsPurchaser>().GetActiveSubscriptionInfo()?.getProductId() ?? "");
@@ -103,5 +111,50 @@ public class ScreenTests
         Assert.True(results.Victory);
         Assert.Equal(2, results.Destroyed);
         Assert.True(results.MostPickups);
+    }
+
+    [Fact]
+    public void PremiumShop_TokenDealShortOfMoneyConvertsCrystalsAndRetriesTheDeal()
+    {
+        ContainerHolder.Container.Resolve<MoneyModule>().State.Real = 10;
+        Open<PremiumShopScreen>();
+        var box = _gui.Get<GenericMessageBoxScreen>();
+
+        _gui.GetComponentsInChildren<TokenShopItem>()[0].Buy();
+        box.OnButtonAClick();
+        Assert.Equal("10 <sprite name=money_hard>", box.Def.Description);
+        box.OnButtonAClick();
+        box.OnButtonAClick();
+
+        var money = ContainerHolder.Container.Resolve<MoneyModule>();
+        Assert.Equal(10, money.Tokens("Sedan"));
+        Assert.Equal(0, money.Real + money.Ingame);
+        Assert.True(ContainerHolder.Container.Resolve<TokenShopModule>().GetItemInSlot(0).IsBought);
+    }
+
+    [Fact]
+    public void PremiumShop_FreeChestOpensOnceADayThenOffersAnAd()
+    {
+        Open<PremiumShopScreen>();
+        var free = _gui.GetComponentsInChildren<LootboxShopItem>()[0];
+
+        free.OnClickFree();
+
+        Assert.True(ContainerHolder.Container.Resolve<ChestAnimator>().gameObject.activeSelf);
+        Assert.Contains("WhatchAd", Field<TMPro.TextMeshProUGUI>(free, "Price").text);
+    }
+
+    [Fact]
+    public void PremiumShop_ChestShortOfCrystalsSendsToTheShopAndPaidPacksStayUnpaid()
+    {
+        Open<PremiumShopScreen>();
+        _gui.GetComponentsInChildren<LootboxShopItem>()[1].OnClickBuy();
+        _gui.Get<GenericMessageBoxScreen>().OnButtonAClick();
+        Assert.Equal("NotEnoughCrystals", PremiumShopScreen.CameFrom);
+
+        _gui.GetComponentsInChildren<MoneyShopItem>()[0].OnClickBuy();
+        _gui.GetComponentsInChildren<PremiumShopItem>()[0].OnClickBuy();
+        Assert.Equal(0, ContainerHolder.Container.Resolve<MoneyModule>().Real);
+        Assert.False(ContainerHolder.Container.Resolve<DesertWarsPurchaser>().IsAnySubscriptionActive());
     }
 }

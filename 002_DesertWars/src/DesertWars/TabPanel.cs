@@ -3,9 +3,11 @@ using UnityEngine;
 namespace DesertWars
 {
     /// <summary>A page of a TabPanel; UpdatePage refreshes it when it is shown.</summary>
-    public abstract class TabPage : MonoBehaviour
+    public class TabPage : MonoBehaviour
     {
-        protected abstract void UpdatePage();
+        protected virtual void UpdatePage()
+        {
+        }
 
         internal void Open()
         {

@@ -1,6 +1,7 @@
 using System;
 using DesertWars;
 using DraviBex.Localization;
+using DraviBex.SharedLogic.Modules;
 using DraviBex.SharedLogicClient;
 using UnityDI;
 
@@ -25,17 +26,18 @@ namespace DraviBex.UI
             });
         }
 
-        /// <summary>Offers to convert crystals for the missing money; onConverted runs once it is done.</summary>
+        /// <summary>Offers to convert the crystals that cover the missing money; onConverted runs once it is done.</summary>
         public void ConvertHardToSoft(int shortage, Action onConverted)
         {
+            var crystals = (shortage + MoneyModule.HardToSoftRate - 1) / MoneyModule.HardToSoftRate;
             GenericMessageBoxScreen.Show(new GenericMessageBoxDef
             {
                 Caption = _localization.Get("Message"),
-                Description = shortage.ToString(),
+                Description = crystals + " <sprite name=money_hard>",
                 ButtonALabel = _localization.Get("SystemOK"),
                 ButtonAAction = () =>
                 {
-                    if (SharedLogicCommand.MoneyModule.ConvertHardToSoft(shortage))
+                    if (SharedLogicCommand.MoneyModule.ConvertHardToSoft(crystals))
                         onConverted();
                 },
                 AutoHide = true

@@ -41,9 +41,11 @@ namespace DraviBex.UI
 
         public void OnButtonAClick()
         {
-            _def.ButtonAAction?.Invoke();
-            if (_def.AutoHide)
+            // Closed first, so that an action may show the box again with its own message.
+            var def = _def;
+            if (def.AutoHide)
                 ContainerHolder.Container.Resolve<Gui>().Close(gameObject);
+            def.ButtonAAction?.Invoke();
         }
     }
 }

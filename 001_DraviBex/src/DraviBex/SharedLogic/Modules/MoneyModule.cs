@@ -60,12 +60,18 @@ namespace DraviBex.SharedLogic.Modules
 		[SharedCommand]
 		internal bool TryToSpend(int priceIngame, int priceReal)
 		{
+			return TryToSpend(null, priceIngame, priceReal);
+		}
+
+		/// <summary>Spends both prices, or tells OnOutOfMoney which item lacks how much of which money.</summary>
+		internal bool TryToSpend(string itemId, int priceIngame, int priceReal)
+		{
 			if (State.Ingame < priceIngame || State.Real < priceReal)
 			{
 				if (State.Real < priceReal)
-					OnOutOfMoney.Schedule(null, MoneyType.Real, priceReal - State.Real);
+					OnOutOfMoney.Schedule(itemId, MoneyType.Real, priceReal - State.Real);
 				else
-					OnOutOfMoney.Schedule(null, MoneyType.Ingame, priceIngame - State.Ingame);
+					OnOutOfMoney.Schedule(itemId, MoneyType.Ingame, priceIngame - State.Ingame);
 				return false;
 			}
 			State.Ingame -= priceIngame;

@@ -64,7 +64,7 @@ namespace DraviBex.SharedLogic.Modules
 				return;
 			var def = _itemDefs.Find(d => d.Id == slot.ItemDefId);
 			bool soft = def.Currency == MoneyType.SoftMoney;
-			if (!_moneyModule.TryToSpend(soft ? def.Price : 0, soft ? 0 : def.Price))
+			if (!_moneyModule.TryToSpend(def.Id, soft ? def.Price : 0, soft ? 0 : def.Price))
 				return;
 			_moneyModule.AddTokens(def.ItemId, def.Amount);
 			slot.IsBought = true;
