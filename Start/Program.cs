@@ -85,7 +85,8 @@ public static class Program
     }
 
     /// <summary>
-    /// A tap on a button of a shown object: "Type.Method" or "Type#N.Method" (the N-th shown one);
+    /// A tap on a button of a shown object: "Type.Method" or "Type#N.Method" (the N-th shown one), or
+    /// "Type._field" for the button in that field, which does nothing while the button is hidden;
     /// an argument that is a number picks that element of the object's list of the parameter's type.
     /// </summary>
     private static void Click(Gui gui, string target, string[] args)
@@ -94,6 +95,11 @@ public static class Program
         var typeAndIndex = names[0].Split('#');
         var component = gui.GetComponentsInChildren<MonoBehaviour>()
             .Where(c => c.GetType().Name == typeAndIndex[0]).ElementAt(typeAndIndex.Length > 1 ? int.Parse(typeAndIndex[1]) : 0);
+        if (component.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(component) is Button button)
+        {
+            button.Click();
+            return;
+        }
         var method = component.GetType().GetMethod(names[1]);
         var values = method.GetParameters().Select((p, i) => typeof(Component).IsAssignableFrom(p.ParameterType)
             ? ((Array) component.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)

@@ -43,6 +43,11 @@ public static class Scene
         typeof(Gui).GetField("_screens", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(gui, screens);
         var freeChest = Get<LootboxShopItem>(screens.OfType<PremiumShopScreen>().Single(), "_freeLootboxItemPrefab");
         typeof(LootboxShopItem).GetField("_isFree", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(freeChest, true);
+        var quests = screens.OfType<QuestScreen>().Single();
+        foreach (var page in Get<TabPage[]>(quests, "tabs"))
+            UnityEngine.Object.Destroy(page.gameObject);
+        typeof(TabPanel).GetField("tabs", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(quests,
+            new[] { "Regular", "Achievement" }.Select(questClass => QuestPage(quests.transform, questClass)).ToArray<TabPage>());
         var chest = (ChestAnimator) Build(typeof(ChestAnimator), gui.transform, 0);
         chest.gameObject.SetActive(false);
         container.RegisterInstance(chest);
@@ -67,6 +72,17 @@ public static class Scene
         Time.Advance(0);
     }
 
+    private static QuestPage QuestPage(Transform parent, string questClass)
+    {
+        var page = (QuestPage) Build(typeof(QuestPage), parent, 1);
+        // The quest's cooldown timer stands on its lock, the ad's label on its button.
+        var item = Get<QuestPageItem>(page, "_questPrefab");
+        Get<Component>(item, "_cooldownText").transform.SetParent(Get<GameObject>(item, "_cooldownLocker").transform);
+        Get<Component>(item, "_cooldownAdsButtonText").transform.SetParent(Get<Component>(item, "_adsButton").transform);
+        typeof(QuestPage).GetField("_questClass", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, questClass);
+        return page;
+    }
+
     private static T Get<T>(object owner, string field) =>
         (T) owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 
@@ -87,7 +103,8 @@ public static class Scene
             foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 if (field.GetCustomAttribute<SerializeField>() != null || field.IsPublic && field.GetCustomAttribute<NonSerializedAttribute>() == null)
                 {
-                    var value = Value(field.FieldType, field.Name, go.transform, depth);
+                    // A prefab is an asset of the project, not an object of the scene.
+                    var value = Value(field.FieldType, field.Name, field.Name.EndsWith("Prefab") ? null : go.transform, depth);
                     if (value != null)
                         field.SetValue(component, value);
                 }
@@ -103,8 +120,13 @@ public static class Scene
         if (type.IsArray && Value(type.GetElementType(), name, parent, depth) != null)
         {
             var list = Array.CreateInstance(type.GetElementType(), 5);
+            // Each element of a list stands in its own slot, as in a layout.
             for (var i = 0; i < list.Length; i++)
-                list.SetValue(Value(type.GetElementType(), name + i, parent, depth), i);
+            {
+                var slot = new GameObject(name + i).transform;
+                slot.SetParent(parent);
+                list.SetValue(Value(type.GetElementType(), name + i, slot, depth), i);
+            }
             return list;
         }
         if (typeof(Component).IsAssignableFrom(type) && type.IsAbstract)

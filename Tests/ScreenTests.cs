@@ -157,4 +157,38 @@ public class ScreenTests
         Assert.Equal(0, ContainerHolder.Container.Resolve<MoneyModule>().Real);
         Assert.False(ContainerHolder.Container.Resolve<DesertWarsPurchaser>().IsAnySubscriptionActive());
     }
+
+    [Fact]
+    public void QuestScreen_CompletedQuestPaysOutOnceAndMakesWayForANewOne()
+    {
+        for (var i = 0; i < 3; i++)
+            SharedLogicCommand.BattleResultsModule.RegisterResult(new S.BattleResult { Victory = true }, false);
+        Open<QuestScreen>();
+        var item = _gui.GetComponentsInChildren<QuestPageItem>()[0];
+        Assert.Equal("3/3", Field<TMPro.TextMeshProUGUI>(item, "_progress").text);
+        var money = ContainerHolder.Container.Resolve<MoneyModule>();
+        var before = money.Ingame;
+
+        Field<Button>(item, "_getRevenueButton").Click();
+        Time.Advance(0);
+
+        Assert.Equal(before + 100, money.Ingame);
+        Assert.True(_gui.Get<QuestRewardPopupScreen>().gameObject.activeSelf);
+        Assert.NotEqual("battle_victory_1", _gui.GetComponentsInChildren<QuestPageItem>()[0].QuestDef.Id);
+    }
+
+    [Fact]
+    public void QuestScreen_RerollSwapsAQuestThenReportsItsCooldown()
+    {
+        Open<QuestScreen>();
+        Field<Button>(_gui.GetComponentsInChildren<QuestPageItem>()[0], "_rerollButton").Click();
+        Time.Advance(0);
+
+        var item = _gui.GetComponentsInChildren<QuestPageItem>()[0];
+        Assert.NotEqual("battle_victory_1", item.QuestDef.Id);
+        Assert.False(Field<GameObject>(item, "_activeState").activeSelf);
+        Field<Button>(item, "_rerollButton").Click();
+        Time.Advance(0);
+        Assert.Equal("Next change in 0:59", _gui.Get<GenericMessageBoxScreen>().Def.Description);
+    }
 }

@@ -17,6 +17,15 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
         public void RemoveAllListeners() { _listeners.Clear(); }
         public void Invoke() { foreach (var listener in _listeners.ToArray()) listener(); }
+
+        /// <summary>A copied object gets its own event with the same listeners.</summary>
+        internal UnityEvent Copy()
+        {
+            var copy = (UnityEvent) MemberwiseClone();
+            typeof(UnityEvent).GetField(nameof(_listeners), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(copy, new List<UnityAction>(_listeners));
+            return copy;
+        }
     }
 
     public class UnityEvent<T0>
