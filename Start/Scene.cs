@@ -48,6 +48,7 @@ public static class Scene
             UnityEngine.Object.Destroy(page.gameObject);
         typeof(TabPanel).GetField("tabs", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(quests,
             new[] { "Regular", "Achievement" }.Select(questClass => QuestPage(quests.transform, questClass)).ToArray<TabPage>());
+        Get<Text>(screens.OfType<ChatScreen>().Single(), "_messagesText").text = "";
         var chest = (ChestAnimator) Build(typeof(ChestAnimator), gui.transform, 0);
         chest.gameObject.SetActive(false);
         container.RegisterInstance(chest);

@@ -191,4 +191,19 @@ public class ScreenTests
         Time.Advance(0);
         Assert.Equal("Next change in 0:59", _gui.Get<GenericMessageBoxScreen>().Def.Description);
     }
+
+    [Fact]
+    public void ChatScreen_SendsUnderTheNameTheChangeNameScreenSet()
+    {
+        var names = Open<ChangeNameScreen>();
+        Field<InputField>(names, "_inputField").text = "Robert";
+        names.TrySetNewName();
+        var chat = Open<ChatScreen>();
+        Field<InputField>(chat, "_inputField").text = "Hello all";
+
+        Field<Button>(chat, "_sendMessageButton").Click();
+
+        Assert.EndsWith("Robert: Hello all", Field<Text>(chat, "_messagesText").text);
+        Assert.Empty(Field<InputField>(chat, "_inputField").text);
+    }
 }

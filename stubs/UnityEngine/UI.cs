@@ -141,10 +141,10 @@ namespace UnityEngine.UI
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
-        /// <summary>A tap on the button: nothing happens while it is not interactable or hidden.</summary>
+        /// <summary>A tap on the button: nothing happens while it is disabled, not interactable or hidden.</summary>
         public void Click()
         {
-            if (interactable && gameObject.activeInHierarchy)
+            if (interactable && isActiveAndEnabled)
                 onClick.Invoke();
         }
 

@@ -1,8 +1,9 @@
 /*
  * Name-change form that checks the entered name and shows the result on a status line. The checks
  * run in order: empty, shorter than 5, longer than 12, and filtered word. The first one that fails
- * writes its message and stops.
+ * writes its message and stops; a name that passes them all becomes the player's name.
  */
+using DraviBex.SharedLogicClient;
 using DraviBex.UI;
 using UnityDI;
 using DesertWars;
@@ -56,6 +57,8 @@ namespace DesertWars
                 _statusLine.text = "You can't use this name. Pick another one.";
                 return;
             }
+
+            SharedLogicCommand.PlayerIdentity.SetPlayerName(_inputField.text);
         }
 
         public void Close()
