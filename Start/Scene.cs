@@ -60,16 +60,27 @@ public static class Scene
         return gui;
     }
 
-    /// <summary>The battle scene of a GrabPoints match in a room the local player has joined.</summary>
+    /// <summary>
+    /// The battle scene of a GrabPoints match in a room the local player has joined: its game mode
+    /// picker with the mode objects it picks from.
+    /// </summary>
     public static void LoadBattle()
     {
         PhotonNetwork.room = new Room { MaxPlayers = 4 };
         PhotonNetwork.room.CustomProperties["Guid"] = Guid.NewGuid().ToString();
         PhotonNetwork.player.Team = TestPlugins.DesertWars.Protobuff.Team.Alpha;
         GameModePicker.GameMode = GameMode.GrabPoints;
+        var picker = new GameObject("GameModePicker").AddComponent<GameModePicker>();
         var mode = new GameObject("GrabPoints").AddComponent<GrabPointsGameMode>();
         typeof(GameModeBase).GetField("_cubeSpawnPoints", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mode, new CubeSpawnPoint[0]);
-        Messages.WakeUp(mode.gameObject);
+        var tutorial = new GameObject("Tutorial").AddComponent<TutorialGameMode>();
+        mode.gameObject.SetActive(false);
+        tutorial.gameObject.SetActive(false);
+        typeof(GameModePicker).GetField("gameModes", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(picker, new GameModeBase[] { mode });
+        typeof(GameModePicker).GetField("tutorialGameMode", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(picker, tutorial);
+        // The picker's Start shows the chosen mode, whose Start runs on the frame after.
+        Messages.WakeUp(picker.gameObject);
+        Time.Advance(0);
         Time.Advance(0);
     }
 
