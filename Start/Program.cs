@@ -14,6 +14,7 @@ using DesertWars;
 using DraviBex.UI;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DraviBex.SharedLogic.Modules;
 using DraviBex.SharedLogicClient;
@@ -51,6 +52,13 @@ public static class Program
                     Click(gui, words[1], words.Skip(2).ToArray());
                 else if (words[0] == "type")
                     Type(gui, words[1], string.Join(" ", words.Skip(2)));
+                else if (words[0] == "key")
+                {
+                    Input.KeysDown.Add((KeyCode) Enum.Parse(typeof(KeyCode), words[1]));
+                    Time.Advance(0);
+                    Input.KeysDown.Clear();
+                    Console.WriteLine("selected: " + (EventSystem.current.currentSelectedGameObject?.name ?? "none"));
+                }
                 else if (words[0] == "match")
                     Scene.LoadBattle();
                 else if (words[0] == "server")
@@ -86,7 +94,7 @@ public static class Program
 
     /// <summary>
     /// A tap on a button of a shown object: "Type.Method" or "Type#N.Method" (the N-th shown one), or
-    /// "Type._field" for the button in that field, which does nothing while the button is hidden;
+    /// "Type._field" for the control in that field, which the tap selects (a button does nothing while hidden);
     /// an argument that is a number picks that element of the object's list of the parameter's type.
     /// </summary>
     private static void Click(Gui gui, string target, string[] args)
@@ -95,9 +103,10 @@ public static class Program
         var typeAndIndex = names[0].Split('#');
         var component = gui.GetComponentsInChildren<MonoBehaviour>()
             .Where(c => c.GetType().Name == typeAndIndex[0]).ElementAt(typeAndIndex.Length > 1 ? int.Parse(typeAndIndex[1]) : 0);
-        if (component.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(component) is Button button)
+        if (component.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(component) is Selectable control)
         {
-            button.Click();
+            control.Select();
+            (control as Button)?.Click();
             return;
         }
         var method = component.GetType().GetMethod(names[1]);

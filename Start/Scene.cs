@@ -12,6 +12,7 @@ using DraviBex.Localization;
 using DraviBex.UI;
 using UnityDI;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Scene
@@ -49,6 +50,11 @@ public static class Scene
         typeof(TabPanel).GetField("tabs", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(quests,
             new[] { "Regular", "Achievement" }.Select(questClass => QuestPage(quests.transform, questClass)).ToArray<TabPage>());
         Get<Text>(screens.OfType<ChatScreen>().Single(), "_messagesText").text = "";
+        // The event system keeps the selected control; its navigator moves it on a key.
+        var events = new GameObject("EventSystem");
+        EventSystem.current = events.AddComponent<EventSystem>();
+        events.AddComponent<InputNavigator>();
+        Messages.WakeUp(events);
         var chest = (ChestAnimator) Build(typeof(ChestAnimator), gui.transform, 0);
         chest.gameObject.SetActive(false);
         container.RegisterInstance(chest);
@@ -144,7 +150,11 @@ public static class Scene
         if (typeof(Component).IsAssignableFrom(type) && type.IsAbstract)
             type = type.Assembly.GetTypes().SingleOrDefault(t => type.IsAssignableFrom(t) && !t.IsAbstract) ?? type;
         if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-            return Build(type, parent, depth + 1);
+        {
+            var built = Build(type, parent, depth + 1);
+            built.gameObject.name = name;
+            return built;
+        }
         if (type == typeof(GameObject))
         {
             var go = new GameObject(name);

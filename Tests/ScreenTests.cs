@@ -7,6 +7,7 @@ using DraviBex.SharedLogicClient;
 using DraviBex.UI;
 using UnityDI;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TestPlugins.DesertWars.Protobuff;
 using Xunit;
@@ -205,5 +206,35 @@ public class ScreenTests
 
         Assert.EndsWith("Robert: Hello all", Field<Text>(chat, "_messagesText").text);
         Assert.Empty(Field<InputField>(chat, "_inputField").text);
+    }
+
+    [Fact]
+    public void InputNavigator_TabMovesTheSelectionDownTheFormThenToTheFirstSelected()
+    {
+        var form = Open<SendFeedbackScreen>();
+        Field<TMPro.TMP_InputField>(form, "_email").Select();
+
+        Input.KeysDown.Add(KeyCode.Tab);
+        Time.Advance(0);
+        var afterEmail = EventSystem.current.currentSelectedGameObject;
+        Time.Advance(0);
+        Time.Advance(0);
+        Input.KeysDown.Clear();
+
+        Assert.Same(Field<TMPro.TMP_InputField>(form, "_feedback").gameObject, afterEmail);
+        Assert.Null(EventSystem.current.currentSelectedGameObject);
+    }
+
+    [Fact]
+    public void GameModePicker_ShowsOnlyTheObjectOfTheModeChosenLater()
+    {
+        Scene.LoadBattle();
+        var grabPoints = GameModePicker.instance.GameModeObject;
+
+        GameModePicker.GameMode = GameMode.Tutorial;
+        Time.Advance(0);
+
+        Assert.False(grabPoints.gameObject.activeSelf);
+        Assert.True(Field<TutorialGameMode>(GameModePicker.instance, "tutorialGameMode").gameObject.activeSelf);
     }
 }
