@@ -237,4 +237,16 @@ public class ScreenTests
         Assert.False(grabPoints.gameObject.activeSelf);
         Assert.True(Field<TutorialGameMode>(GameModePicker.instance, "tutorialGameMode").gameObject.activeSelf);
     }
+
+    [Fact]
+    public void AgreementPopup_AcceptIsKeptAndClosesThePopup()
+    {
+        PlayerPrefs.SetInt(AgreementPopup.agreed_key, 0);
+        var popup = Open<AgreementPopup>();
+
+        popup.AcceptClick();
+
+        Assert.Equal(1, PlayerPrefs.GetInt(AgreementPopup.agreed_key));
+        Assert.False(popup.gameObject.activeSelf);
+    }
 }
