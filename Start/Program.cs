@@ -59,6 +59,16 @@ public static class Program
                     Input.KeysDown.Clear();
                     Console.WriteLine("selected: " + (EventSystem.current.currentSelectedGameObject?.name ?? "none"));
                 }
+                else if (words[0] == "debug")
+                    Scene.LoadDebug();
+                else if (words[0] == "fire")
+                    CarScript.Player.GetComponentInChildren<Forge3D.F3DFXController>().IsShooting = true;
+                else if (words[0] == "gui")
+                {
+                    GUI.Pressed = string.Join(" ", words.Skip(1));
+                    Time.Advance(0);
+                    GUI.Pressed = null;
+                }
                 else if (words[0] == "match")
                     Scene.LoadBattle();
                 else if (words[0] == "server")
@@ -77,6 +87,8 @@ public static class Program
             foreach (var screen in gui.GetComponentsInChildren<MonoBehaviour>().Where(c => c.transform.parent == gui.transform))
                 Console.WriteLine(screen.GetType().Name + ": " + string.Join(" | ", screen.GetComponentsInChildren<MonoBehaviour>()
                     .Select(c => c is Text t ? t.text : c is TMP_Text tmp ? tmp.text : null).Where(t => !string.IsNullOrEmpty(t) && t != "0")));
+            if (GUI.Labels.Count > 0)
+                Console.WriteLine("gui: " + string.Join(" | ", GUI.Labels));
             var money = ContainerHolder.Container.Resolve<MoneyModule>();
             Console.WriteLine($"ingame {money.Ingame}, real {money.Real}, level {ContainerHolder.Container.Resolve<ExperienceModule>().Level}");
         }

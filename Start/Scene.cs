@@ -50,6 +50,9 @@ public static class Scene
         typeof(TabPanel).GetField("tabs", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(quests,
             new[] { "Regular", "Achievement" }.Select(questClass => QuestPage(quests.transform, questClass)).ToArray<TabPage>());
         Get<Text>(screens.OfType<ChatScreen>().Single(), "_messagesText").text = "";
+        // The HUD's panels of each mode and its statistics button, which the code finds by name.
+        foreach (var part in new[] { "SkirmishPanel", "GrabPointsPanel", "StatisticButton" })
+            new GameObject(part).transform.SetParent(screens.OfType<HUD>().Single().transform);
         // The event system keeps the selected control; its navigator moves it on a key.
         var events = new GameObject("EventSystem");
         EventSystem.current = events.AddComponent<EventSystem>();
@@ -88,6 +91,34 @@ public static class Scene
         Messages.WakeUp(picker.gameObject);
         Time.Advance(0);
         Time.Advance(0);
+    }
+
+    /// <summary>
+    /// The debug scene: a test range with the player's spawn point, two points for the target car and
+    /// the car prefab (its vehicle, weapon and bot parts).
+    /// </summary>
+    public static DebugGameMode LoadDebug()
+    {
+        var car = new GameObject("Car");
+        foreach (var part in new[] { typeof(PhotonView), typeof(CarScript), typeof(EVP.VehicleController), typeof(CarRestoreScript), typeof(Rigidbody),
+                     typeof(Damageable), typeof(BotBrain), typeof(VehicleBotInput), typeof(TargetSelector), typeof(VehiclePath), typeof(Forge3D.F3DFXController) })
+            car.AddComponent(part);
+        Resources.Prefabs["Car"] = car;
+        var range = new GameObject("DebugScene");
+        range.AddComponent<ConnectAndJoinDebugScene>();
+        var mode = range.AddComponent<DebugGameMode>();
+        mode.playerStawnPoint = new GameObject("PlayerSpawnPoint").transform;
+        mode.botStawnPoints = new[] { new Vector3(0, 0, 30), new Vector3(20, 0, 30) }.Select(position => Placed(new GameObject("BotSpawnPoint").transform, position)).ToArray();
+        Messages.WakeUp(range);
+        Time.Advance(0);
+        Time.Advance(0);
+        return mode;
+    }
+
+    private static Transform Placed(Transform point, Vector3 position)
+    {
+        point.position = position;
+        return point;
     }
 
     private static QuestPage QuestPage(Transform parent, string questClass)

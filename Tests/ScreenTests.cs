@@ -249,4 +249,23 @@ public class ScreenTests
         Assert.Equal(1, PlayerPrefs.GetInt(AgreementPopup.agreed_key));
         Assert.False(popup.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void DebugGameMode_SetupButtonPlacesAStillTargetCarAndTimesTheShootingAtIt()
+    {
+        var range = Scene.LoadDebug();
+
+        GUI.Pressed = "Setup 2 --";
+        Time.Advance(0);
+        GUI.Pressed = null;
+        Time.Advance(0);
+        var bot = CarScript.PlayersList.Last(car => car.IsBot);
+        CarScript.Player.GetComponentInChildren<Forge3D.F3DFXController>().IsShooting = true;
+        Time.Advance(1f);
+
+        Assert.Equal(range.botStawnPoints[1].position, bot.transform.position);
+        Assert.Equal(Team.TEAM_2, bot.Team);
+        Assert.False(bot.GetComponent<VehicleBotInput>().enabled);
+        Assert.Equal("1.00", GUI.Labels.Single());
+    }
 }
