@@ -59,6 +59,9 @@ public static class Program
                     Input.KeysDown.Clear();
                     Console.WriteLine("selected: " + (EventSystem.current.currentSelectedGameObject?.name ?? "none"));
                 }
+                else if (words[0] == "tutorial")
+                    Scene.AddTutorial(gui.GetComponentsInChildren<MonoBehaviour>(true).First(c => c.GetType().Name == words[2].Split('.')[0]),
+                        words[2].Split('.')[1], (TutorialStep) Enum.Parse(typeof(TutorialStep), words[1]));
                 else if (words[0] == "debug")
                     Scene.LoadDebug();
                 else if (words[0] == "fire")

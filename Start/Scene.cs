@@ -22,7 +22,8 @@ public static class Scene
         typeof(BankScreen), typeof(ChangeNameScreen), typeof(ProfileScreen), typeof(RateGameScreen),
         typeof(SendFeedbackScreen), typeof(AgreementPopup), typeof(LoadingScreen), typeof(GenericMessageBoxScreen),
         typeof(HUD), typeof(RespawnScreen), typeof(MatchStatisticScreen), typeof(VictoryScreen), typeof(DefeatScreen),
-        typeof(ResultsScreen), typeof(ChestPopupScreen), typeof(PremiumShopScreen), typeof(QuestRewardPopupScreen), typeof(QuestScreen), typeof(ChatScreen)
+        typeof(ResultsScreen), typeof(ChestPopupScreen), typeof(PremiumShopScreen), typeof(QuestRewardPopupScreen), typeof(QuestScreen), typeof(ChatScreen),
+        typeof(TutorialBackground)
     };
 
     /// <summary>Loads the menu scene; every screen starts hidden.</summary>
@@ -50,6 +51,15 @@ public static class Scene
         typeof(TabPanel).GetField("tabs", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(quests,
             new[] { "Regular", "Achievement" }.Select(questClass => QuestPage(quests.transform, questClass)).ToArray<TabPage>());
         Get<Text>(screens.OfType<ChatScreen>().Single(), "_messagesText").text = "";
+        // The tutorial background's hint popups, one for each step, under one parent.
+        var popups = new GameObject("Popups").transform;
+        popups.SetParent(screens.OfType<TutorialBackground>().Single().transform);
+        foreach (TutorialStep step in Enum.GetValues(typeof(TutorialStep)))
+        {
+            var popup = new GameObject("Popup" + step).AddComponent<TutorialPopup>();
+            popup.step = step;
+            popup.transform.SetParent(popups);
+        }
         // The HUD's panels of each mode and its statistics button, which the code finds by name.
         foreach (var part in new[] { "SkirmishPanel", "GrabPointsPanel", "StatisticButton" })
             new GameObject(part).transform.SetParent(screens.OfType<HUD>().Single().transform);
@@ -113,6 +123,22 @@ public static class Scene
         Time.Advance(0);
         Time.Advance(0);
         return mode;
+    }
+
+    /// <summary>
+    /// Hangs a tutorial step on the control in the screen's field, with that screen as its parent and
+    /// the arrow above it. The game's own steps stand on screens that are not among the files (main
+    /// menu, garage), so the start places a step where it is told to; it runs once the screen is shown.
+    /// </summary>
+    public static Tutorial AddTutorial(MonoBehaviour screen, string field, TutorialStep step)
+    {
+        var tutorial = Get<Component>(screen, field).gameObject.AddComponent<Tutorial>();
+        foreach (var (name, value) in new (string, object)[] { ("Step", step), ("ParentScreen", screen.gameObject), ("arrowSide", "Top") })
+        {
+            var setting = typeof(Tutorial).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+            setting.SetValue(tutorial, value is string side ? Enum.Parse(setting.FieldType, side) : value);
+        }
+        return tutorial;
     }
 
     private static Transform Placed(Transform point, Vector3 position)

@@ -268,4 +268,24 @@ public class ScreenTests
         Assert.False(bot.GetComponent<VehicleBotInput>().enabled);
         Assert.Equal("1.00", GUI.Labels.Single());
     }
+
+    [Fact]
+    public void Tutorial_HighlightsItsControlOnItsScreenAndMovesOnWhenTheControlIsTapped()
+    {
+        var chat = _gui.Get<ChatScreen>();
+        var send = Field<Button>(chat, "_sendMessageButton");
+        Scene.AddTutorial(chat, "_sendMessageButton", TutorialStep.CanUpgradeSniper);
+        Open<ChatScreen>();
+        Time.Advance(0);
+        var highlighted = send.transform.parent == _gui.Get<TutorialBackground>().transform;
+
+        send.Click();
+        Time.Advance(1f);
+        Time.Advance(1f);
+
+        Assert.True(highlighted);
+        Assert.Same(chat.transform, send.transform.parent);
+        Assert.False(_gui.Get<TutorialBackground>().gameObject.activeSelf);
+        Assert.Equal(TutorialStep.Contract, ContainerHolder.Container.Resolve<TutorialModule>().CurrentStep);
+    }
 }
