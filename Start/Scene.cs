@@ -23,7 +23,7 @@ public static class Scene
         typeof(SendFeedbackScreen), typeof(AgreementPopup), typeof(LoadingScreen), typeof(GenericMessageBoxScreen),
         typeof(HUD), typeof(RespawnScreen), typeof(MatchStatisticScreen), typeof(VictoryScreen), typeof(DefeatScreen),
         typeof(ResultsScreen), typeof(ChestPopupScreen), typeof(PremiumShopScreen), typeof(QuestRewardPopupScreen), typeof(QuestScreen), typeof(ChatScreen),
-        typeof(TutorialBackground)
+        typeof(TutorialBackground), typeof(SuperChestPopupScreen), typeof(PremiumScreen)
     };
 
     /// <summary>Loads the menu scene; every screen starts hidden.</summary>

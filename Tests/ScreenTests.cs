@@ -112,6 +112,8 @@ public class ScreenTests
         Assert.True(results.Victory);
         Assert.Equal(2, results.Destroyed);
         Assert.True(results.MostPickups);
+        Field<Button>(_gui.Get<ResultsScreen>(), "_receiveButton").Click();
+        Assert.False(_gui.Get<ResultsScreen>().gameObject.activeSelf);
     }
 
     [Fact]
