@@ -50,6 +50,8 @@ public static class Program
                         .Invoke(gui, new object[] { GuiScreenType.FullScreen, true });
                 else if (words[0] == "click")
                     Click(gui, words[1], words.Skip(2).ToArray());
+                else if (words[0] == "point")
+                    Point(gui, words[1]);
                 else if (words[0] == "type")
                     Type(gui, words[1], string.Join(" ", words.Skip(2)));
                 else if (words[0] == "key")
@@ -130,6 +132,17 @@ public static class Program
                 .First(f => f.FieldType == p.ParameterType.MakeArrayType()).GetValue(component)).GetValue(int.Parse(args[i]))
             : Convert.ChangeType(args[i], p.ParameterType)).ToArray();
         method.Invoke(component, values);
+    }
+
+    /// <summary>"Type._field": the pointer goes down on that object; the first handler above it takes it.</summary>
+    private static void Point(Gui gui, string target)
+    {
+        var names = target.Split('.');
+        var owner = gui.GetComponentsInChildren<MonoBehaviour>().First(c => c.GetType().Name == names[0]);
+        var value = owner.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        var hit = value as GameObject ?? ((Component) value).gameObject;
+        hit.GetComponentInParent<IPointerDownHandler>().OnPointerDown(
+            new PointerEventData(EventSystem.current) { pointerCurrentRaycast = new RaycastResult { gameObject = hit } });
     }
 
     /// <summary>Typing into a field of a shown screen: "Screen.field text".</summary>

@@ -23,7 +23,7 @@ public static class Scene
         typeof(SendFeedbackScreen), typeof(AgreementPopup), typeof(LoadingScreen), typeof(GenericMessageBoxScreen),
         typeof(HUD), typeof(RespawnScreen), typeof(MatchStatisticScreen), typeof(VictoryScreen), typeof(DefeatScreen),
         typeof(ResultsScreen), typeof(ChestPopupScreen), typeof(PremiumShopScreen), typeof(QuestRewardPopupScreen), typeof(QuestScreen), typeof(ChatScreen),
-        typeof(TutorialBackground), typeof(SuperChestPopupScreen), typeof(PremiumScreen)
+        typeof(TutorialBackground), typeof(SuperChestPopupScreen), typeof(PremiumScreen), typeof(BalloonHint)
     };
 
     /// <summary>Loads the menu scene; every screen starts hidden.</summary>
@@ -60,6 +60,9 @@ public static class Scene
             popup.step = step;
             popup.transform.SetParent(popups);
         }
+        // The balloon's text stands in its balloon.
+        var balloon = screens.OfType<BalloonHint>().Single();
+        Get<Component>(balloon, "_hintText").transform.SetParent(Get<GameObject>(balloon, "_hintObj").transform);
         // The HUD's panels of each mode and its statistics button, which the code finds by name.
         foreach (var part in new[] { "SkirmishPanel", "GrabPointsPanel", "StatisticButton" })
             new GameObject(part).transform.SetParent(screens.OfType<HUD>().Single().transform);

@@ -290,4 +290,20 @@ public class ScreenTests
         Assert.False(_gui.Get<TutorialBackground>().gameObject.activeSelf);
         Assert.Equal(TutorialStep.Contract, ContainerHolder.Container.Resolve<TutorialModule>().CurrentStep);
     }
+
+    [Fact]
+    public void PremiumShop_PointerOnACrateShowsItsHintAndElsewhereHidesIt()
+    {
+        var shop = Open<PremiumShopScreen>();
+        var hint = _gui.Get<BalloonHint>();
+        PointerEventData On(string field) => new PointerEventData(EventSystem.current)
+            { pointerCurrentRaycast = new RaycastResult { gameObject = Field<GameObject>(shop, field) } };
+
+        shop.OnPointerDown(On("_freeCrate"));
+        var text = Field<TMPro.TextMeshProUGUI>(hint, "_hintText").text;
+        shop.OnPointerDown(On("_blocker"));
+
+        Assert.Equal("CrateHint", text);
+        Assert.False(Field<GameObject>(hint, "_hintObj").activeSelf);
+    }
 }
