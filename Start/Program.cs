@@ -3,7 +3,8 @@
  * Awake and Init as the engine would, then feeds each input line to the game: "pause" and
  * "resume" are the app's pause events, "notify DEF SECONDS" and "cancel DEF" reach the notification
  * tracker, and "Module.Method arg ..." is a press of the button that
- * sends that SharedLogicCommand. After each line it prints the player's money and level.
+ * sends that SharedLogicCommand; the README lists the other lines (taps, typing, keys, server
+ * messages). After each line it prints the shown texts and the player's money and level.
  */
 using System;
 using System.Collections.Generic;

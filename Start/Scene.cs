@@ -2,6 +2,7 @@
  * The engine's scene loading, for the example start and the tests: it builds each screen's object
  * with the children its serialized fields name (as the scene file would hold them), registers the
  * Gui, purchaser and sprites in the container. The screens start hidden: each wakes up when shown.
+ * It also loads the battle scene and the debug test range.
  */
 using System;
 using System.Collections.Generic;
