@@ -138,9 +138,7 @@ public static class Program
     /// <summary>"Type._field": the pointer goes down on that object; the first handler above it takes it.</summary>
     private static void Point(Gui gui, string target)
     {
-        var names = target.Split('.');
-        var owner = gui.GetComponentsInChildren<MonoBehaviour>().First(c => c.GetType().Name == names[0]);
-        var value = owner.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        var value = FieldOfShown(gui, target);
         var hit = value as GameObject ?? ((Component) value).gameObject;
         hit.GetComponentInParent<IPointerDownHandler>().OnPointerDown(
             new PointerEventData(EventSystem.current) { pointerCurrentRaycast = new RaycastResult { gameObject = hit } });
@@ -149,10 +147,16 @@ public static class Program
     /// <summary>Typing into a field of a shown screen: "Screen.field text".</summary>
     private static void Type(Gui gui, string target, string text)
     {
-        var names = target.Split('.');
-        var screen = gui.GetComponentsInChildren<MonoBehaviour>().First(c => c.GetType().Name == names[0]);
-        var field = screen.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
+        var field = FieldOfShown(gui, target);
         field.GetType().GetProperty("text").SetValue(field, text);
+    }
+
+    /// <summary>"Type.field": what that field of the first shown object of the type holds.</summary>
+    private static object FieldOfShown(Gui gui, string target)
+    {
+        var names = target.Split('.');
+        var owner = gui.GetComponentsInChildren<MonoBehaviour>().First(c => c.GetType().Name == names[0]);
+        return owner.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
     }
 
     /// <summary>"Name Field=value ...": a server message with that part set.</summary>

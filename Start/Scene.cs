@@ -36,20 +36,20 @@ public static class Scene
         container.RegisterInstance<DraviBex.PremiumShop.Purchaser>(purchaser);
         container.RegisterInstance(new GameObject("Sprites").AddComponent<SpritesDatabase>());
         var rarity = new GameObject("Rarity").AddComponent<Rarity>();
-        typeof(Rarity).GetField("_rarityContainers", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(rarity,
+        Set(rarity, "_rarityContainers",
             new[] { Color.white, new Color(0.3f, 0.6f, 1f), new Color(0.7f, 0.3f, 1f), new Color(1f, 0.8f, 0.2f) }
                 .Select(c => new LootboxContentDescription { Color = c }).ToArray());
         container.RegisterInstance(rarity);
         var gui = new GameObject("Gui").AddComponent<Gui>();
         container.RegisterInstance(gui);
         var screens = Screens.Select(t => (MonoBehaviour) Build(t, gui.transform, 0)).ToArray();
-        typeof(Gui).GetField("_screens", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(gui, screens);
+        Set(gui, "_screens", screens);
         var freeChest = Get<LootboxShopItem>(screens.OfType<PremiumShopScreen>().Single(), "_freeLootboxItemPrefab");
-        typeof(LootboxShopItem).GetField("_isFree", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(freeChest, true);
+        Set(freeChest, "_isFree", true);
         var quests = screens.OfType<QuestScreen>().Single();
         foreach (var page in Get<TabPage[]>(quests, "tabs"))
             UnityEngine.Object.Destroy(page.gameObject);
-        typeof(TabPanel).GetField("tabs", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(quests,
+        Set(quests, "tabs",
             new[] { "Regular", "Achievement" }.Select(questClass => QuestPage(quests.transform, questClass)).ToArray<TabPage>());
         Get<Text>(screens.OfType<ChatScreen>().Single(), "_messagesText").text = "";
         // The tutorial background's hint popups, one for each step, under one parent.
@@ -65,8 +65,9 @@ public static class Scene
         var balloon = screens.OfType<BalloonHint>().Single();
         Get<Component>(balloon, "_hintText").transform.SetParent(Get<GameObject>(balloon, "_hintObj").transform);
         // The HUD's panels of each mode and its statistics button, which the code finds by name.
+        var hud = screens.OfType<HUD>().Single().transform;
         foreach (var part in new[] { "SkirmishPanel", "GrabPointsPanel", "StatisticButton" })
-            new GameObject(part).transform.SetParent(screens.OfType<HUD>().Single().transform);
+            new GameObject(part).transform.SetParent(hud);
         // The event system keeps the selected control; its navigator moves it on a key.
         var events = new GameObject("EventSystem");
         EventSystem.current = events.AddComponent<EventSystem>();
@@ -95,12 +96,12 @@ public static class Scene
         GameModePicker.GameMode = GameMode.GrabPoints;
         var picker = new GameObject("GameModePicker").AddComponent<GameModePicker>();
         var mode = new GameObject("GrabPoints").AddComponent<GrabPointsGameMode>();
-        typeof(GameModeBase).GetField("_cubeSpawnPoints", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mode, new CubeSpawnPoint[0]);
+        Set(mode, "_cubeSpawnPoints", new CubeSpawnPoint[0]);
         var tutorial = new GameObject("Tutorial").AddComponent<TutorialGameMode>();
         mode.gameObject.SetActive(false);
         tutorial.gameObject.SetActive(false);
-        typeof(GameModePicker).GetField("gameModes", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(picker, new GameModeBase[] { mode });
-        typeof(GameModePicker).GetField("tutorialGameMode", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(picker, tutorial);
+        Set(picker, "gameModes", new GameModeBase[] { mode });
+        Set(picker, "tutorialGameMode", tutorial);
         // The picker's Start shows the chosen mode, whose Start runs on the frame after.
         Messages.WakeUp(picker.gameObject);
         Time.Advance(0);
@@ -137,11 +138,9 @@ public static class Scene
     public static Tutorial AddTutorial(MonoBehaviour screen, string field, TutorialStep step)
     {
         var tutorial = Get<Component>(screen, field).gameObject.AddComponent<Tutorial>();
-        foreach (var (name, value) in new (string, object)[] { ("Step", step), ("ParentScreen", screen.gameObject), ("arrowSide", "Top") })
-        {
-            var setting = typeof(Tutorial).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
-            setting.SetValue(tutorial, value is string side ? Enum.Parse(setting.FieldType, side) : value);
-        }
+        Set(tutorial, "Step", step);
+        Set(tutorial, "ParentScreen", screen.gameObject);
+        Set(tutorial, "arrowSide", Enum.Parse(typeof(Tutorial).GetNestedType("ArrowSide", BindingFlags.NonPublic), "Top"));
         return tutorial;
     }
 
@@ -158,12 +157,15 @@ public static class Scene
         var item = Get<QuestPageItem>(page, "_questPrefab");
         Get<Component>(item, "_cooldownText").transform.SetParent(Get<GameObject>(item, "_cooldownLocker").transform);
         Get<Component>(item, "_cooldownAdsButtonText").transform.SetParent(Get<Component>(item, "_adsButton").transform);
-        typeof(QuestPage).GetField("_questClass", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, questClass);
+        Set(page, "_questClass", questClass);
         return page;
     }
 
     private static T Get<T>(object owner, string field) =>
         (T) owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+
+    private static void Set(object owner, string field, object value) =>
+        owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(owner, value);
 
     private static Component Build(Type type, Transform parent, int depth)
     {

@@ -21,9 +21,8 @@ namespace UnityEngine.Events
         /// <summary>A copied object gets its own event with the same listeners.</summary>
         internal UnityEvent Copy()
         {
-            var copy = (UnityEvent) MemberwiseClone();
-            typeof(UnityEvent).GetField(nameof(_listeners), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .SetValue(copy, new List<UnityAction>(_listeners));
+            var copy = (UnityEvent) System.Activator.CreateInstance(GetType());
+            copy._listeners.AddRange(_listeners);
             return copy;
         }
     }
