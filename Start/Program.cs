@@ -19,12 +19,15 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DraviBex.SharedLogic.Modules;
 using DraviBex.SharedLogicClient;
+using TestPlugins.DesertWars.Protobuff;
 using UnityDI;
 
 public static class Program
 {
     public static void Main()
     {
+        // A development build, as the engine runs the example.
+        Debug.isDebugBuild = true;
         ContainerHolder.Container.RegisterInstance(new AndroidNotifications());
         new LevelInitializer().Init();
         var tracker = new PushNotificationsTracker();
@@ -67,6 +70,8 @@ public static class Program
                         words[2].Split('.')[1], (TutorialStep) Enum.Parse(typeof(TutorialStep), words[1]));
                 else if (words[0] == "debug")
                     Scene.LoadDebug();
+                else if (words[0] == "die")
+                    CarScript.Player.Die();
                 else if (words[0] == "fire")
                     CarScript.Player.GetComponentInChildren<Forge3D.F3DFXController>().IsShooting = true;
                 else if (words[0] == "gui")
@@ -106,7 +111,7 @@ public static class Program
         var method = typeof(SharedLogicCommand).GetNestedType(names[0]).GetMethod(names[1]);
         var values = method.GetParameters().Select((p, i) => p.ParameterType == typeof(S.BattleResult)
             ? new S.BattleResult { Victory = args[i] == "win", Destroyed = 3 }
-            : Convert.ChangeType(args[i], p.ParameterType)).ToArray();
+            : Parse(args[i], p.ParameterType)).ToArray();
         return method.Invoke(null, values);
     }
 
@@ -121,7 +126,10 @@ public static class Program
         var typeAndIndex = names[0].Split('#');
         var component = gui.GetComponentsInChildren<MonoBehaviour>()
             .Where(c => c.GetType().Name == typeAndIndex[0]).ElementAt(typeAndIndex.Length > 1 ? int.Parse(typeAndIndex[1]) : 0);
-        if (component.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(component) is Selectable control)
+        // The control in the field, or the button the scene wires to the method.
+        var control = component.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(component) as Selectable
+            ?? gui.GetComponentsInChildren<Button>(true).FirstOrDefault(b => b.onClick.Calls(component, names[1]));
+        if (control != null)
         {
             control.Select();
             (control as Button)?.Click();
@@ -131,7 +139,7 @@ public static class Program
         var values = method.GetParameters().Select((p, i) => typeof(Component).IsAssignableFrom(p.ParameterType)
             ? ((Array) component.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
                 .First(f => f.FieldType == p.ParameterType.MakeArrayType()).GetValue(component)).GetValue(int.Parse(args[i]))
-            : Convert.ChangeType(args[i], p.ParameterType)).ToArray();
+            : Parse(args[i], p.ParameterType)).ToArray();
         method.Invoke(component, values);
     }
 
@@ -168,10 +176,28 @@ public static class Program
         foreach (var pair in values.Select(v => v.Split('=')))
         {
             var field = part.FieldType.GetField(pair[0]);
-            field.SetValue(body, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, pair[1]) : Convert.ChangeType(pair[1], field.FieldType));
+            field.SetValue(body, field.FieldType == typeof(List<PlayerScore>)
+                ? pair[1].Split(',').Select(PlayerLine).ToList()
+                : Parse(pair[1], field.FieldType));
         }
         part.SetValue(message, body);
         return message;
+    }
+
+    /// <summary>"ID:TEAM:SCORE:FRAGS:DEATHS:PICKUPS": a player's line of the scoreboard.</summary>
+    private static PlayerScore PlayerLine(string line)
+    {
+        var values = line.Split(':');
+        return new PlayerScore
+        {
+            PlayerId = int.Parse(values[0]), Team = Enum.Parse<Team>(values[1]), Score = int.Parse(values[2]),
+            Frags = int.Parse(values[3]), Deaths = int.Parse(values[4]), Pickups = int.Parse(values[5])
+        };
+    }
+
+    private static object Parse(string text, Type type)
+    {
+        return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
     private static string Show(object result)

@@ -1,8 +1,9 @@
 /*
  * The engine's scene loading, for the example start and the tests: it builds each screen's object
- * with the children its serialized fields name (as the scene file would hold them), registers the
- * Gui, purchaser and sprites in the container. The screens start hidden: each wakes up when shown.
- * It also loads the battle scene and the debug test range.
+ * with the children its serialized fields name (as the scene file would hold them) and the event
+ * connections the scene file holds, registers the Gui and sprites in the container, and places the
+ * menu's initializer. The screens start hidden: each wakes up when shown. It also loads the battle
+ * scene and the debug test range, each in place of the scene loaded before it.
  */
 using System;
 using System.Collections.Generic;
@@ -11,9 +12,11 @@ using System.Reflection;
 using DesertWars;
 using DraviBex.Localization;
 using DraviBex.UI;
+using TMPro;
 using UnityDI;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class Scene
@@ -31,9 +34,6 @@ public static class Scene
     public static Gui Load()
     {
         var container = ContainerHolder.Container;
-        var purchaser = new DesertWarsPurchaser();
-        container.RegisterInstance(purchaser);
-        container.RegisterInstance<DraviBex.PremiumShop.Purchaser>(purchaser);
         container.RegisterInstance(new GameObject("Sprites").AddComponent<SpritesDatabase>());
         var rarity = new GameObject("Rarity").AddComponent<Rarity>();
         Set(rarity, "_rarityContainers",
@@ -52,6 +52,16 @@ public static class Scene
         Set(quests, "tabs",
             new[] { "Regular", "Achievement" }.Select(questClass => QuestPage(quests.transform, questClass)).ToArray<TabPage>());
         Get<Text>(screens.OfType<ChatScreen>().Single(), "_messagesText").text = "";
+        // The feedback form's events and the paid respawn button, as the scene file connects them.
+        var feedback = screens.OfType<SendFeedbackScreen>().Single();
+        Get<TMP_InputField>(feedback, "_feedback").onValueChanged.AddListener(feedback.OnFeedbackChanged);
+        Get<TMP_InputField>(feedback, "_email").onValueChanged.AddListener(feedback.OnMailChanged);
+        Get<Button>(feedback, "_sendButton").onClick.AddListener(feedback.Send);
+        var respawn = screens.OfType<RespawnScreen>().Single();
+        Get<GameObject>(respawn, "_paidRespawnButton").GetComponent<Button>().onClick.AddListener(respawn.OnPaidRespawnClick);
+        // The king chest's cooldown text stands on its blocker.
+        var results = screens.OfType<ResultsScreen>().Single();
+        Get<Component>(results, "_cooldownText").transform.SetParent(Get<GameObject>(results, "_cooldownBlocker").transform);
         // The tutorial background's hint popups, one for each step, under one parent.
         var popups = new GameObject("Popups").transform;
         popups.SetParent(screens.OfType<TutorialBackground>().Single().transform);
@@ -76,7 +86,7 @@ public static class Scene
         var chest = (ChestAnimator) Build(typeof(ChestAnimator), gui.transform, 0);
         chest.gameObject.SetActive(false);
         container.RegisterInstance(chest);
-        purchaser.Init();
+        Messages.WakeUp(new GameObject("MenuInitializer").AddComponent<MenuInitializer>().gameObject);
         foreach (var screen in screens)
             screen.gameObject.SetActive(false);
         Messages.WakeUp(gui.gameObject);
@@ -86,10 +96,12 @@ public static class Scene
 
     /// <summary>
     /// The battle scene of a GrabPoints match in a room the local player has joined: its game mode
-    /// picker with the mode objects it picks from.
+    /// picker with the mode objects it picks from, and the car prefab.
     /// </summary>
     public static void LoadBattle()
     {
+        SceneManager.LoadScene(ContainerHolder.Container.Resolve<LevelInitializer>().LevelName);
+        CarPrefab();
         PhotonNetwork.room = new Room { MaxPlayers = 4 };
         PhotonNetwork.room.CustomProperties["Guid"] = Guid.NewGuid().ToString();
         PhotonNetwork.player.Team = TestPlugins.DesertWars.Protobuff.Team.Alpha;
@@ -102,6 +114,7 @@ public static class Scene
         tutorial.gameObject.SetActive(false);
         Set(picker, "gameModes", new GameModeBase[] { mode });
         Set(picker, "tutorialGameMode", tutorial);
+        SceneManager.Objects.AddRange(new[] { picker.gameObject, mode.gameObject, tutorial.gameObject });
         // The picker's Start shows the chosen mode, whose Start runs on the frame after.
         Messages.WakeUp(picker.gameObject);
         Time.Advance(0);
@@ -114,12 +127,10 @@ public static class Scene
     /// </summary>
     public static DebugGameMode LoadDebug()
     {
-        var car = new GameObject("Car");
-        foreach (var part in new[] { typeof(PhotonView), typeof(CarScript), typeof(EVP.VehicleController), typeof(CarRestoreScript), typeof(Rigidbody),
-                     typeof(Damageable), typeof(BotBrain), typeof(VehicleBotInput), typeof(TargetSelector), typeof(VehiclePath), typeof(Forge3D.F3DFXController) })
-            car.AddComponent(part);
-        Resources.Prefabs["Car"] = car;
+        SceneManager.LoadScene("DebugScene");
+        CarPrefab();
         var range = new GameObject("DebugScene");
+        SceneManager.Objects.Add(range);
         range.AddComponent<ConnectAndJoinDebugScene>();
         var mode = range.AddComponent<DebugGameMode>();
         mode.playerStawnPoint = new GameObject("PlayerSpawnPoint").transform;
@@ -142,6 +153,16 @@ public static class Scene
         Set(tutorial, "ParentScreen", screen.gameObject);
         Set(tutorial, "arrowSide", Enum.Parse(typeof(Tutorial).GetNestedType("ArrowSide", BindingFlags.NonPublic), "Top"));
         return tutorial;
+    }
+
+    /// <summary>The car prefab, a resource of the project: its vehicle, weapon and bot parts.</summary>
+    private static void CarPrefab()
+    {
+        var car = new GameObject("Car");
+        foreach (var part in new[] { typeof(PhotonView), typeof(CarScript), typeof(EVP.VehicleController), typeof(CarRestoreScript), typeof(Rigidbody),
+                     typeof(Damageable), typeof(BotBrain), typeof(VehicleBotInput), typeof(TargetSelector), typeof(VehiclePath), typeof(Forge3D.F3DFXController) })
+            car.AddComponent(part);
+        Resources.Prefabs["Car"] = car;
     }
 
     private static Transform Placed(Transform point, Vector3 position)

@@ -79,13 +79,18 @@ public class ScreenTests
     }
 
     [Fact]
-    public void SendFeedbackScreen_QueuesTheFeedbackAndThanks()
+    public void SendFeedbackScreen_SendButtonWorksOnceFeedbackIsTypedThenQueuesItAndThanks()
     {
-        var screen = _gui.Show<SendFeedbackScreen>();
-        Field<TMPro.TMP_InputField>(screen, "_feedback").text = "Great game";
-        screen.Send();
+        var screen = Open<SendFeedbackScreen>();
+        var send = Field<Button>(screen, "_sendButton");
+        var queue = ContainerHolder.Container.Resolve<RequestQueue>().Pending;
+        send.Click();
+        Assert.Empty(queue);
 
-        Assert.Equal("Great game", ContainerHolder.Container.Resolve<RequestQueue>().Pending.Single().Request.SendFeedback.description);
+        Field<TMPro.TMP_InputField>(screen, "_feedback").text = "Great game";
+        send.Click();
+
+        Assert.Equal("Great game", queue.Single().Request.SendFeedback.description);
         Assert.Equal("ThanksForFeedback", _gui.Get<GenericMessageBoxScreen>().Def.Description);
         Assert.False(screen.gameObject.activeSelf);
     }
@@ -112,6 +117,7 @@ public class ScreenTests
         Assert.True(results.Victory);
         Assert.Equal(2, results.Destroyed);
         Assert.True(results.MostPickups);
+        Assert.False(Field<TMPro.TextMeshProUGUI>(_gui.Get<ResultsScreen>(), "_cooldownText").gameObject.activeInHierarchy);
         Field<Button>(_gui.Get<ResultsScreen>(), "_receiveButton").Click();
         Assert.False(_gui.Get<ResultsScreen>().gameObject.activeSelf);
     }
@@ -192,7 +198,10 @@ public class ScreenTests
         Assert.False(Field<GameObject>(item, "_activeState").activeSelf);
         Field<Button>(item, "_rerollButton").Click();
         Time.Advance(0);
-        Assert.Equal("Next change in 0:59", _gui.Get<GenericMessageBoxScreen>().Def.Description);
+        var box = _gui.Get<GenericMessageBoxScreen>();
+        Assert.Equal("Next change in 0:59", box.Def.Description);
+        box.OnButtonAClick();
+        Assert.False(box.gameObject.activeSelf);
     }
 
     [Fact]
@@ -241,15 +250,96 @@ public class ScreenTests
     }
 
     [Fact]
-    public void AgreementPopup_AcceptIsKeptAndClosesThePopup()
+    public void AgreementPopup_ShownAtEachStartUntilAccepted()
     {
         PlayerPrefs.SetInt(AgreementPopup.agreed_key, 0);
-        var popup = Open<AgreementPopup>();
+        var popup = Scene.Load().Get<AgreementPopup>();
+        Assert.True(popup.gameObject.activeSelf);
 
         popup.AcceptClick();
 
         Assert.Equal(1, PlayerPrefs.GetInt(AgreementPopup.agreed_key));
         Assert.False(popup.gameObject.activeSelf);
+        Assert.False(Scene.Load().Get<AgreementPopup>().gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ProfileScreen_ShowsTheNameLevelStatisticsAndMoney()
+    {
+        SharedLogicCommand.PlayerIdentity.SetPlayerName("Zedmund");
+        SharedLogicCommand.BattleResultsModule.RegisterResult(new S.BattleResult { Victory = true }, false);
+        SharedLogicCommand.GameStatisticsModule.AddKill();
+        SharedLogicCommand.GameStatisticsModule.AddPlayedGames();
+        SharedLogicCommand.DesertWarsQuestsModule.GiveAdsReal(7);
+
+        var profile = Open<ProfileScreen>();
+
+        Assert.Equal(new[] { "Zedmund", "1", "5", "1", "0", "1.00", "0.0 mi", "1", "50", "7" },
+            new[] { "_playerName", "_level", "_cups", "_totalKills", "_totalDeaths", "_killDeathCoeff", "_travelledDistance", "_playedGames", "_credits", "_crystalls" }
+                .Select(f => Field<Text>(profile, f).text));
+    }
+
+    /// <summary>A GrabPoints match that has started, with the player's car placed.</summary>
+    private static PhotonServerInterface StartMatch()
+    {
+        Scene.LoadBattle();
+        var server = ContainerHolder.Container.Resolve<PhotonServerInterface>();
+        server.Receive(new DesertWarsServerMessage { InitPlayer = new InitPlayer() });
+        server.Receive(new DesertWarsServerMessage { SpawnPlayer = new SpawnPlayer() });
+        server.Receive(new DesertWarsServerMessage { StartMatch = new StartMatch() });
+        return server;
+    }
+
+    [Fact]
+    public void Match_PlayersCarCountsDownForItsTeam()
+    {
+        var server = StartMatch();
+        server.Receive(new DesertWarsServerMessage { CountdownStart = new CountdownStart { Team = Team.Beta } });
+
+        Assert.Equal(Team.Alpha, CarScript.Player.Team);
+        Assert.Equal("ENEMY_COUNTDOWN", Field<TMPro.TextMeshProUGUI>(_gui.Get<HUD>(), "_statusText").text);
+    }
+
+    [Fact]
+    public void Match_DestroyedCarComesBackAfterTheCountdownOrForACrystal()
+    {
+        StartMatch();
+        var car = CarScript.Player;
+        var respawn = _gui.Get<RespawnScreen>();
+        var paid = Field<GameObject>(respawn, "_paidRespawnButton").GetComponent<Button>();
+        var status = Field<TMPro.TextMeshProUGUI>(_gui.Get<HUD>(), "_statusText");
+        var money = ContainerHolder.Container.Resolve<MoneyModule>();
+
+        car.Die();
+        Assert.Equal("inGameHints_onDeath", status.text);
+        Assert.True(_gui.Get<HUD>().Respawning);
+        Assert.False(paid.interactable);
+        for (var i = 0; i < 9; i++)
+            Time.Advance(1f);
+        Assert.True(car.gameObject.activeSelf);
+        Assert.False(respawn.gameObject.activeSelf);
+        Assert.Equal("CUBES_cubes_to_win", status.text);
+
+        money.State.Real = 1;
+        car.Die();
+        paid.Click();
+        Assert.True(car.gameObject.activeSelf);
+        Assert.Equal(0, money.Real);
+        Assert.Equal(2, ContainerHolder.Container.Resolve<GameStatisticsModule>().Deaths);
+    }
+
+    [Fact]
+    public void Match_SecondBattleReplacesTheFirstSoAResultIsRegisteredOnce()
+    {
+        Scene.LoadBattle();
+        Scene.LoadBattle();
+        var server = ContainerHolder.Container.Resolve<PhotonServerInterface>();
+        server.Receive(new DesertWarsServerMessage { InitPlayer = new InitPlayer() });
+        server.Receive(new DesertWarsServerMessage { FinishMatch = new FinishMatch { Winner = Team.Alpha } });
+        for (var i = 0; i < 20; i++)
+            Time.Advance(0.5f);
+
+        Assert.Equal(1, ContainerHolder.Container.Resolve<ExperienceModule>().MatchesWon);
     }
 
     [Fact]

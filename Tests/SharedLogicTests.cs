@@ -5,10 +5,19 @@ using DesertWars;
 using DraviBex.ServerShared;
 using DraviBex.SharedLogic.Modules;
 using DraviBex.SharedLogicClient;
+using Newtonsoft.Json;
 using UnityDI;
+using UnityEngine.Purchasing;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+internal static class FreshPreferences
+{
+    /// <summary>A test run starts without the preferences that an earlier run kept.</summary>
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void Delete() => System.IO.File.Delete(UnityEngine.PlayerPrefs.FileName);
+}
 
 public class SharedLogicTests
 {
@@ -16,11 +25,12 @@ public class SharedLogicTests
 
     public SharedLogicTests() => Start();
 
-    private void Start(IapValidator validator = null)
+    /// <summary>Starts the game with the paying services given (the test's own validator and store).</summary>
+    private void Start(params object[] services)
     {
         ContainerHolder.Container = new Container();
-        if (validator != null)
-            ContainerHolder.Container.RegisterInstance(validator);
+        foreach (var service in services)
+            ContainerHolder.Container.RegisterInstance(service.GetType(), service);
         new LevelInitializer().Init();
         M<CommandProcessor>().Clock = () => _now;
         typeof(SharedLogicCommand).GetField("_commandProcessor", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
@@ -32,6 +42,16 @@ public class SharedLogicTests
     {
         public override IapValidateResult Validate(S.UnityPurchaseReceipt receipt) =>
             new IapValidateResult { IsValid = true, TransactionId = receipt.TransactionID };
+    }
+
+    /// <summary>A store that completes every purchase, with a receipt of its own transaction.</summary>
+    private class PayingStore : StoreController
+    {
+        public override bool InitiatePurchase(string id)
+        {
+            Complete(id, JsonConvert.SerializeObject(new S.UnityPurchaseReceipt { Store = "test", TransactionID = "t-" + id, Payload = "p" }));
+            return true;
+        }
     }
 
     [Fact]
@@ -120,6 +140,33 @@ public class SharedLogicTests
         SharedLogicCommand.PremiumShopModule.ClaimItem("hard_pack_1", receipt);
         SharedLogicCommand.PremiumShopModule.ClaimItem("hard_pack_1", receipt);
         Assert.Equal(100, M<MoneyModule>().Real);
+    }
+
+    [Fact]
+    public void Purchaser_ClaimsEachPurchaseTheStoreCompletes()
+    {
+        Start(new PaidValidator(), new PayingStore());
+        var purchaser = M<DesertWarsPurchaser>();
+
+        purchaser.BuyProductID("hard_pack_1");
+        purchaser.BuyProductID("premium_week");
+
+        Assert.Equal(100, M<MoneyModule>().Real);
+        Assert.Equal(_now.AddDays(7), M<PremiumModule>().PremiumEnd);
+        Assert.True(purchaser.IsAnySubscriptionActive());
+    }
+
+    [Fact]
+    public void DebugCommands_RunInADevelopmentBuildOnly()
+    {
+        SharedLogicCommand.MoneyModule.DebugAddSoft(100);
+        Assert.Equal(0, M<MoneyModule>().Ingame);
+
+        UnityEngine.Debug.isDebugBuild = true;
+        Start();
+        UnityEngine.Debug.isDebugBuild = false;
+        SharedLogicCommand.MoneyModule.DebugAddSoft(100);
+        Assert.Equal(100, M<MoneyModule>().Ingame);
     }
 
     [Fact]

@@ -125,19 +125,29 @@ namespace UnityEngine.Purchasing
 
     /// <summary>
     /// Stand-in for the app store's billing behind Unity IAP: it lists the configured products
-    /// and answers every purchase as not paid.
+    /// and answers every purchase as not paid, so no purchase completes.
     /// </summary>
     public class StoreController
     {
-        public readonly Product[] all;
+        public Product[] all { get; private set; } = new Product[0];
 
-        public StoreController(ConfigurationBuilder builder)
+        /// <summary>Told of each purchase the store completes: the product's id and its receipt.</summary>
+        public event System.Action<string, string> PurchaseCompleted;
+
+        public void Initialize(ConfigurationBuilder builder)
         {
             all = builder.products.Select(p => new Product { definition = p }).ToArray();
         }
 
         public Product WithID(string id) { return all.FirstOrDefault(p => p.definition.id == id); }
 
-        public bool InitiatePurchase(string id) { return false; }
+        public virtual bool InitiatePurchase(string id) { return false; }
+
+        /// <summary>A paid purchase: the product holds its receipt and the listener is told.</summary>
+        protected void Complete(string id, string receipt)
+        {
+            WithID(id).hasReceipt = true;
+            PurchaseCompleted?.Invoke(id, receipt);
+        }
     }
 }

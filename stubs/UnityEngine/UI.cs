@@ -18,6 +18,9 @@ namespace UnityEngine.Events
         public void RemoveAllListeners() { _listeners.Clear(); }
         public void Invoke() { foreach (var listener in _listeners.ToArray()) listener(); }
 
+        /// <summary>Whether one of the listeners is the named method of that object.</summary>
+        public bool Calls(object target, string method) { return _listeners.Exists(l => l.Target == target && l.Method.Name == method); }
+
         /// <summary>A copied object gets its own event with the same listeners.</summary>
         internal UnityEvent Copy()
         {

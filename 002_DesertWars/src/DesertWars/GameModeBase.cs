@@ -306,9 +306,17 @@ namespace DesertWars
          MatchGuid = PhotonNetwork.room.CustomProperties["Guid"] as string;
       }
 
+      /// <summary>
+      /// Places the local player's car: the car prefab, owned by this client, with the active car
+      /// and its weapon, in the player's team.
+      /// </summary>
       protected virtual void StateSpawnPlayer(SpawnPlayer spawnPlayer)
       {
-
+         var carGo = (GameObject) Instantiate(Resources.Load("Car"));
+         var view = carGo.GetComponent<PhotonView>();
+         view.ownerId = PhotonNetwork.player.ID;
+         view.viewID = PhotonNetwork.AllocateViewID();
+         carGo.GetComponent<CarScript>().SpawnCar(_carsModule.ActiveCarClone, PhotonNetwork.player.GetTeam(), 0, false);
       }
 
       /// <summary>

@@ -12,7 +12,8 @@ namespace DesertWars
     /// <summary>
     /// Loads the definitions and registers them, each list and dictionary by its type, then
     /// creates every shared-logic module with its default state and the CommandProcessor that
-    /// runs their commands.
+    /// runs their commands, then the purchaser with its store. A development build runs the debug
+    /// commands.
     /// </summary>
     public class LevelInitializer
     {
@@ -27,6 +28,7 @@ namespace DesertWars
         public void Init()
         {
             var container = ContainerHolder.Container;
+            SharedLogicSettings.IsDebug = UnityEngine.Debug.isDebugBuild;
             var definitions = DefinitionsContainer.Load();
             container.RegisterInstance(this);
             container.RegisterInstance(definitions);
@@ -47,6 +49,7 @@ namespace DesertWars
                 MakeDefaultState(module, done);
 
             container.RegisterInstance(new CommandProcessor(modules));
+            container.Resolve<DesertWarsPurchaser>().Init();
         }
 
         /// <summary>

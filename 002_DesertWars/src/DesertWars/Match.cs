@@ -6,7 +6,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DarkTonic.MasterAudio;
+using DraviBex.Localization;
 using DraviBex.SharedLogic.Modules;
+using DraviBex.SharedLogicClient;
 using DraviBex.UI;
 using S;
 using TestPlugins.DesertWars.Protobuff;
@@ -262,6 +264,9 @@ namespace DesertWars
         public static CarScript Player;
         public static Team PlayerTeam => Player.Team;
 
+        /// <summary>Seconds the player waits on the respawn screen.</summary>
+        public const float RespawnDuration = 7f;
+
         public Team Team;
         public bool IsBot;
         public CarState State;
@@ -286,6 +291,32 @@ namespace DesertWars
         public void ResetRespawnTimer()
         {
             RespawnTimerStart = Time.time;
+        }
+
+        /// <summary>
+        /// A hit has destroyed the car. The local player's one counts a death and waits on the
+        /// respawn screen, where a crystal buys an earlier respawn, and then is back; the game
+        /// mode hears of both.
+        /// </summary>
+        public void Die()
+        {
+            var damageable = GetComponent<Damageable>();
+            damageable.isAlive = false;
+            gameObject.SetActive(false);
+            if (this != Player)
+                return;
+            SharedLogicCommand.GameStatisticsModule.AddDeath();
+            var mode = GameModePicker.instance.GameModeObject;
+            mode.OnPlayerDeath();
+            var gui = ContainerHolder.Container.Resolve<Gui>();
+            var localization = ContainerHolder.Container.Resolve<LocalizationData>();
+            gui.Show<RespawnScreen>(GuiScreenType.FullScreen, false).Setup(localization.Get("Respawning"), localization.Get("Getready"), RespawnDuration, () =>
+            {
+                gui.Hide<RespawnScreen>(false);
+                damageable.isAlive = true;
+                gameObject.SetActive(true);
+                mode.OnPlayerRespawn();
+            }, false);
         }
 
         public void DestroyCar()
@@ -370,10 +401,25 @@ namespace DesertWars
         public static event Action OnExitGame = delegate { };
     }
 
-    /// <summary>Leaves the battle scene for the main menu, where the battle's results are shown.</summary>
-    public class MenuInitializer
+    /// <summary>
+    /// The main menu's start-up: it shows the agreement popup until the player has accepted it.
+    /// Leaving the battle scene for the main menu shows the battle's results there.
+    /// </summary>
+    public class MenuInitializer : MonoBehaviour
     {
         [Dependency] private Gui _gui;
+
+        private void Awake()
+        {
+            ContainerHolder.Container.BuildUp(this);
+            ContainerHolder.Container.RegisterInstance(this);
+        }
+
+        private void Start()
+        {
+            if (PlayerPrefs.GetInt(AgreementPopup.agreed_key) != 1)
+                _gui.Show<AgreementPopup>();
+        }
 
         public void GotoMainMenu(bool showResults)
         {

@@ -1,6 +1,9 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using DraviBex.SharedLogicClient;
+using Newtonsoft.Json;
+using UnityDI;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
@@ -8,7 +11,8 @@ namespace DraviBex.PremiumShop
 {
     /// <summary>
     /// The in-app purchases: Init configures the store with the products of the catalog and tells
-    /// OnProductsLoaded; prices, purchases and subscriptions are asked of the store.
+    /// OnProductsLoaded; prices, purchases and subscriptions are asked of the store, and a purchase
+    /// the store completes is claimed from the premium shop module with the store's receipt.
     /// </summary>
     public class Purchaser
     {
@@ -20,8 +24,15 @@ namespace DraviBex.PremiumShop
         {
             var builder = new ConfigurationBuilder();
             IAPConfigurationHelper.PopulateConfigurationBuilder(ref builder, ProductCatalog.LoadDefaultCatalog());
-            _store = new StoreController(builder);
+            _store = ContainerHolder.Container.Resolve<StoreController>();
+            _store.PurchaseCompleted += OnPurchaseCompleted;
+            _store.Initialize(builder);
             OnProductsLoaded?.Invoke();
+        }
+
+        private void OnPurchaseCompleted(string productId, string receipt)
+        {
+            SharedLogicCommand.PremiumShopModule.ClaimItem(productId, JsonConvert.DeserializeObject<S.UnityPurchaseReceipt>(receipt));
         }
 
         public bool IsInitialized()

@@ -18,7 +18,7 @@ namespace DraviBex.UI
 
     /// <summary>
     /// The shared message box: Show fills the screen of the Gui with the def and shows it as a
-    /// dialog; its button runs the def's action and, for AutoHide, closes the box.
+    /// dialog; its button closes the box and runs the def's action.
     /// </summary>
     public class GenericMessageBoxScreen : MonoBehaviour
     {
@@ -43,8 +43,7 @@ namespace DraviBex.UI
         {
             // Closed first, so that an action may show the box again with its own message.
             var def = _def;
-            if (def.AutoHide)
-                ContainerHolder.Container.Resolve<Gui>().Close(gameObject);
+            ContainerHolder.Container.Resolve<Gui>().Close(gameObject);
             def.ButtonAAction?.Invoke();
         }
     }

@@ -5,6 +5,14 @@ namespace DraviBex.SharedLogic.Modules
 {
 	public class GameStatisticsModule : SharedLogicModule<GameStatisticsModuleState>
 	{
+		public int Kills => State.Kills;
+
+		public int Deaths => State.Deaths;
+
+		public int TravelledDistance => State.TravelledDistance;
+
+		public int PlayedGames => State.PlayedGames;
+
 		public void ContinueWinStreak()
 		{
 			State.WinStreak++;
