@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using DraviBex.Utils;
 using System.Reflection;
 using DesertWars;
 using UnityDI;
@@ -27,6 +30,9 @@ public class PushAndIapTests
     [Fact]
     public void Tracker_SchedulesOnPauseKeepingTheHigherPriorityAndOneExclusive()
     {
+        // A reminder kept from an earlier version, whose def is gone, is dropped.
+        new PushNotificationsCache().StoreCache(new List<PushNotificationData>
+            { new PushNotificationData { DefId = "removed_def", Timestamp = DateTime.Now.AddHours(1).TotalSeconds() } });
         var tracker = StartTracker();
         tracker.ScheduleNotification("come_back", 3600);
         tracker.ScheduleNotification("daily_bonus", 5000);

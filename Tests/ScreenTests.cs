@@ -165,6 +165,27 @@ public class ScreenTests
         _gui.GetComponentsInChildren<PremiumShopItem>()[0].OnClickBuy();
         Assert.Equal(0, ContainerHolder.Container.Resolve<MoneyModule>().Real);
         Assert.False(ContainerHolder.Container.Resolve<DesertWarsPurchaser>().IsAnySubscriptionActive());
+        Assert.False(Field<GameObject>(_gui.GetComponentsInChildren<PremiumShopItem>()[0], "_bestOffer").activeSelf);
+    }
+
+    [Fact]
+    public void PremiumShop_CrystalCardsClickOnceAndStopTheirCountdownsWhenDestroyed()
+    {
+        Open<PremiumShopScreen>();
+        var cards = _gui.GetComponentsInChildren<MoneyShopItem>();
+        cards[0].Def = ContainerHolder.Container.Resolve<DraviBex.SharedLogic.Definitions>().BankCardsDefs.First(d => d.Id == "hard_pack_1");
+        GameStatistics.Events.Clear();
+        cards[0].GetComponent<Button>().Click();
+        Assert.Single(GameStatistics.Events, e => e.StartsWith("ShopItemClick"));
+
+        // The daily crystals claimed while the ad's cooldown runs: the ad's countdown ticks on.
+        ContainerHolder.Container.Resolve<FreeStuffModule>().State.LastAdsHardMoneyTimestamp = ContainerHolder.Container.Resolve<SharedTime>().Now.Ticks;
+        cards[1].OnClickFree();
+        var price = Field<TMPro.TextMeshProUGUI>(cards[1], "Price");
+        Object.Destroy(cards[1].gameObject);
+        price.text = "gone";
+        Time.Advance(1f);
+        Assert.Equal("gone", price.text);
     }
 
     [Fact]
@@ -270,7 +291,7 @@ public class ScreenTests
         SharedLogicCommand.BattleResultsModule.RegisterResult(new S.BattleResult { Victory = true }, false);
         SharedLogicCommand.GameStatisticsModule.AddKill();
         SharedLogicCommand.GameStatisticsModule.AddPlayedGames();
-        SharedLogicCommand.DesertWarsQuestsModule.GiveAdsReal(7);
+        ContainerHolder.Container.Resolve<MoneyModule>().AddReal(7);
 
         var profile = Open<ProfileScreen>();
 
@@ -325,6 +346,10 @@ public class ScreenTests
         paid.Click();
         Assert.True(car.gameObject.activeSelf);
         Assert.Equal(0, money.Real);
+        var bar = Field<Image>(respawn, "_progressbar");
+        var fill = bar.fillAmount;
+        Time.Advance(1f);
+        Assert.Equal(fill, bar.fillAmount);
         Assert.Equal(2, ContainerHolder.Container.Resolve<GameStatisticsModule>().Deaths);
     }
 
@@ -393,7 +418,24 @@ public class ScreenTests
         var text = Field<TMPro.TextMeshProUGUI>(hint, "_hintText").text;
         shop.OnPointerDown(On("_blocker"));
 
-        Assert.Equal("CrateHint", text);
+        Assert.Equal("A crate holds random rewards.", text);
         Assert.False(Field<GameObject>(hint, "_hintObj").activeSelf);
+
+        hint.ShowBalloonHint(On("_freeCrate"), new ChestsRewardDef { ItemType = "tokens", ItemId = "Buggy" });
+        Assert.Equal("<color=#4C99FFFF>rarity_female_1</color> buggy_name tokens unlock and upgrade the car.",
+            Field<TMPro.TextMeshProUGUI>(hint, "_hintText").text);
+    }
+
+    [Fact]
+    public void AnimatedInt_CountsUpToItsTargetAtASpeedBelowOneAFrame()
+    {
+        var counter = new GameObject("Counter").AddComponent<AnimatedInt>();
+        counter.text = "0";
+        typeof(AnimatedInt).GetField("_speed", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(counter, 50);
+        counter.TargetValue = 3;
+        Messages.WakeUp(counter.gameObject);
+        for (var i = 0; i < 10; i++)
+            Time.Advance(1 / 60f);
+        Assert.Equal("3", counter.text);
     }
 }

@@ -67,6 +67,17 @@ public class SharedLogicTests
     }
 
     [Fact]
+    public void RegisterResult_PremiumVictoryPaysTheShownPremiumRevenue()
+    {
+        M<PremiumModule>().State.PremiumEndTimestamp = _now.AddDays(1).Ticks;
+        SharedLogicCommand.BattleResultsModule.RegisterResult(new S.BattleResult { Victory = true }, true);
+
+        var results = M<BattleResultsModule>();
+        Assert.Equal(results.GetBattleRevenueIngame(true), M<MoneyModule>().Ingame);
+        Assert.Equal(results.GetBattleRevenueReal(), M<MoneyModule>().Real);
+    }
+
+    [Fact]
     public void GiveBonusToPlayer_RespectsCooldown()
     {
         var money = M<MoneyModule>();
@@ -107,6 +118,14 @@ public class SharedLogicTests
         M<KingChestModule>().State.Stars = KingChestModule.MaxStars;
         Assert.Equal(3, SharedLogicCommand.KingChestModule.TryOpenChest().Count);
         Assert.Equal(0, M<KingChestModule>().Stars);
+
+        // After the first lap every order is one-time: the crown chest is given.
+        foreach (var order in M<System.Collections.Generic.List<KingChestOrderDef>>())
+            order.IsOneTime = true;
+        M<KingChestModule>().State.Stars = KingChestModule.MaxStars;
+        var open = System.Threading.Tasks.Task.Run(() => SharedLogicCommand.KingChestModule.TryOpenChest());
+        Assert.True(open.Wait(TimeSpan.FromSeconds(5)));
+        Assert.Equal(3, open.Result.Count);
     }
 
     [Fact]
@@ -116,6 +135,23 @@ public class SharedLogicTests
         Assert.Null(SharedLogicCommand.FreeStuffModule.GiveDailyChestToPlayer("chest_wood"));
         _now = _now.AddDays(1);
         Assert.NotNull(SharedLogicCommand.FreeStuffModule.GiveDailyChestToPlayer("chest_wood"));
+    }
+
+    [Fact]
+    public void AdRewards_CreditCrystalsOnlyForAQuestsCrystalRewardAndOnceACooldown()
+    {
+        var money = M<MoneyModule>();
+        // The double of a coin reward (soft_100) is no crystal reward; that of hard_5 is.
+        SharedLogicCommand.DesertWarsQuestsModule.GiveAdsReal(100);
+        SharedLogicCommand.DesertWarsQuestsModule.GiveAdsReal(5);
+        Assert.Equal(5, money.Real);
+
+        SharedLogicCommand.FreeStuffModule.GiveAdsHardToPlayer("hard_free");
+        SharedLogicCommand.FreeStuffModule.GiveAdsHardToPlayer("hard_free");
+        Assert.Equal(15, money.Real);
+        _now = _now.AddHours(4);
+        SharedLogicCommand.FreeStuffModule.GiveAdsHardToPlayer("hard_free");
+        Assert.Equal(25, money.Real);
     }
 
     [Fact]
@@ -160,7 +196,9 @@ public class SharedLogicTests
     public void DebugCommands_RunInADevelopmentBuildOnly()
     {
         SharedLogicCommand.MoneyModule.DebugAddSoft(100);
+        SharedLogicCommand.DesertWarsLeaderboardModule.DebugSetHonorPoints(500);
         Assert.Equal(0, M<MoneyModule>().Ingame);
+        Assert.Equal(0, M<DesertWarsLeaderboardModule>().HonorPoints);
 
         UnityEngine.Debug.isDebugBuild = true;
         Start();

@@ -1,10 +1,10 @@
 /*
  * Keeps a list of pending reminders that outlives app pauses. On resume it clears the platform's
- * notifications, reloads the list from a cache and drops expired entries. On pause it drops
- * expired entries, resubmits each remaining one to the platform as a delay from now, and stores
- * the list back. ScheduleNotification adds an entry and then filters the list: it thins out
- * entries less than three hours apart and caps how many fall in each day, keeping the lower
- * Priority values. Init must run first, because it injects the dependencies and loads the list.
+ * notifications, reloads the list from a cache and drops expired entries (and those whose def is
+ * gone). On pause it drops them again, resubmits each remaining one to the platform as a delay
+ * from now, and stores the list back. ScheduleNotification adds an entry and then filters the
+ * list: it thins out entries less than three hours apart and caps how many fall in each day,
+ * keeping the lower Priority values. Init must run first, because it injects the dependencies and loads the list.
  */
 using System;
 using System.Collections.Generic;
@@ -160,8 +160,8 @@ namespace DesertWars {
 	    }
 	    
 	    PushNotificationDef GetNotificationDef(string defId) {
-			// Returns null and logs an error for an unknown id; callers here then read its fields
-			// directly.
+			// Returns null and logs an error for an unknown id. The pending list holds known ids
+			// only: RemoveOldNotifications drops a cached entry whose def is gone.
 			if (_defs.PushNotificationDefDict.ContainsKey(defId)) {
 				return _defs.PushNotificationDefDict[defId];
 			}
@@ -214,7 +214,7 @@ namespace DesertWars {
 	    void RemoveOldNotifications() {
 		    long now = DateTime.Now.TotalSeconds();
 			for (int i = _pendingNotifications.Count - 1; i >= 0 ; --i) {
-				if (_pendingNotifications[i].Timestamp < now) {
+				if (_pendingNotifications[i].Timestamp < now || !_defs.PushNotificationDefDict.ContainsKey(_pendingNotifications[i].DefId)) {
 					_pendingNotifications.RemoveAt(i);
 				}
 			}   

@@ -115,10 +115,10 @@ namespace DesertWars
             switch(itemType)
             {
                 case "ingame":
-                    _hintText.text = _localizationData.Get(nameof(SoftMoneyHint));
+                    _hintText.text = SoftMoneyHint;
                     break;
                 case "real":
-                    _hintText.text = _localizationData.Get(nameof(HardMoneyHint));
+                    _hintText.text = HardMoneyHint;
                     break;
                 case "tokens":
                     if(string.IsNullOrEmpty(itemId))
@@ -137,17 +137,17 @@ namespace DesertWars
                         // tag. Otherwise the label uses the "rarity_female_" key with the rarity
                         // number appended.
                         _stringBuilder.ConcatFormat("<color=#{0}>{1}</color>", _rarity.GetRarity(def.Rarity).GetHexColor(), def.Rarity <= 0 ? string.Empty : _localizationData.Get("rarity_female_" + def.Rarity));
-                        _hintText.text = _localizationData.Format(nameof(CarTokenHint), _stringBuilder, _localizationData.Get(def.Name));
+                        _hintText.text = _localizationData.Format(nameof(BalloonHint) + "." + nameof(CarTokenHint), _stringBuilder, _localizationData.Get(def.Name));
                     }
                     else
                     {
                         WeaponDef def = _definitions.Defs.WeaponDefDict[itemId];
                         _stringBuilder.ConcatFormat("<color=#{0}>{1}</color>", _rarity.GetRarity(def.Rarity).GetHexColor(), def.Rarity <= 0 ? string.Empty : _localizationData.Get("rarity_female_" + def.Rarity));
-                        _hintText.text = _localizationData.Format(nameof(WeaponTokenHint), _stringBuilder, _localizationData.Get(def.Name));
+                        _hintText.text = _localizationData.Format(nameof(BalloonHint) + "." + nameof(WeaponTokenHint), _stringBuilder, _localizationData.Get(def.Name));
                     }
                     break;
                 default:
-                    _hintText.text = _localizationData.Get(nameof(CrateHint));
+                    _hintText.text = CrateHint;
                     break;
             }
         }

@@ -170,6 +170,7 @@ namespace DesertWars
 
         void OnDestroy()
         {
+            _chat.OnInit -= LateInit;
             _chat.OnConnected -= OnChangeConnection;
             _chat.OnDisconnected -= OnChangeConnection;
             _chat.OnReceiveMessage -= OnRecieveMessage;

@@ -70,6 +70,18 @@ namespace DesertWars
     /// <summary>Runs the coroutines of objects that may be hidden while they wait.</summary>
     public class UpdateProvider : MonoBehaviour
     {
+        /// <summary>Starts the routine in place of the running one, which it stops (none the first time).</summary>
+        public Coroutine Restart(Coroutine running, System.Collections.IEnumerator routine)
+        {
+            Stop(running);
+            return StartCoroutine(routine);
+        }
+
+        public void Stop(Coroutine running)
+        {
+            if (running != null)
+                StopCoroutine(running);
+        }
     }
 
     /// <summary>The game's settings.</summary>

@@ -76,6 +76,9 @@ namespace DesertWars
         float destructionTimer = 0;
         bool startedShooting = false;
 
+        /// <summary>The label's black background, made on the first OnGUI and kept.</summary>
+        Texture2D blackTex;
+
         [Header("Player")]
         public String PlayerCarUpgrade = "Sedan_0";
         public String PlayerWeaponUpgrade = "Vulcan_0";
@@ -194,6 +197,10 @@ namespace DesertWars
 
         void OnGUI()
         {
+            // The buttons reset the player's car, which Start spawns once the join has finished.
+            if (carGo == null)
+                return;
+
             for (int i = 0; i < botStawnPoints.Length; ++i)
             {
                 GUILayout.BeginHorizontal();
@@ -241,7 +248,9 @@ namespace DesertWars
             }
 
             GUIStyle blackBg = new GUIStyle();
-            blackBg.normal.background = MakeTex(2, 2, Color.black);
+            if (blackTex == null)
+                blackTex = MakeTex(2, 2, Color.black);
+            blackBg.normal.background = blackTex;
 
             GUILayout.BeginHorizontal(blackBg);
 

@@ -25,7 +25,9 @@ namespace DesertWars
 			// editor loads a fixed image instead.
 			WWW url = new WWW((!Application.isEditor) ? ("https://graph.facebook.com/" + facebookId + "/picture?type=square") : "https://images.example/profile/avatar_400x400.jpg");
 			yield return url;
-			target.Avatar = url.texture;
+			// A failed download leaves the avatar as it was.
+			if (string.IsNullOrEmpty(url.error))
+				target.Avatar = url.texture;
 		}
 
 		public static IEnumerator LoadUserImage(string facebookId, RawImage targetImage)
@@ -36,7 +38,8 @@ namespace DesertWars
 			}
 			WWW url = new WWW((!Application.isEditor) ? ("https://graph.facebook.com/" + facebookId + "/picture?type=square") : "https://images.example/profile/avatar_400x400.jpg");
 			yield return url;
-			targetImage.texture = url.texture;
+			if (string.IsNullOrEmpty(url.error))
+				targetImage.texture = url.texture;
 		}
 
 		public static IEnumerator LoadUserName(string facebookId, Action<string> onComplete)

@@ -665,12 +665,13 @@ namespace DesertWars
       }
 
       /// <summary>
-      /// Removes the two handlers added in SafeStart and clears the HUD if one was shown.
+      /// Removes the three handlers added in SafeStart and clears the HUD if one was shown.
       /// </summary>
       protected virtual void OnDestroy()
       {
          _scoreboardStateHolder.OnUpdateState -= OnScoreboardStateUpdatedInt;
          _photonServerInterface.OnServerMessage -= OnServerMessage;
+         PickupItem.PickedUp -= OnPickedUp;
          if (_hud != null)
          {
             _hud.ClearHud();
@@ -758,9 +759,9 @@ namespace DesertWars
       protected ExperienceModule _expModule;
 
       /// <summary>
-      /// Sends abandonment statistics: seconds since MatchStartTime, the abandon type, the local
-      /// player's frags, deaths and score, the active car and weapon, and the room Guid. It does
-      /// not leave the room itself.
+      /// Sends abandonment statistics: seconds since MatchStartTime (0 while the match has not
+      /// started), the abandon type, the local player's frags, deaths and score, the active car and
+      /// weapon, and the room Guid. It does not leave the room itself.
       /// </summary>
       public void OnLeaveBatte(string abandonType)
       {
@@ -768,7 +769,7 @@ namespace DesertWars
          var car = _carsModule.ActiveCarClone;
          var id = PhotonNetwork.player.ID;
          GameStatistics.OnBattleAbandoned(
-            (int)(DateTime.UtcNow - MatchStartTime).TotalSeconds,
+            MatchStarted ? (int)(DateTime.UtcNow - MatchStartTime).TotalSeconds : 0,
             abandonType,
             _scoreboardStateHolder.GetFrags(id),
             _scoreboardStateHolder.GetDeaths(id),

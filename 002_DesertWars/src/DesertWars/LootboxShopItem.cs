@@ -66,6 +66,12 @@ namespace DesertWars
         /// object is made per tick.
         /// </summary>
         private WaitForSeconds _timerUpdateStep = new WaitForSeconds(1);
+        /// <summary>
+        /// The countdowns this item runs on the update provider: each new one takes the place of
+        /// the one before, and both stop there when the item is destroyed.
+        /// </summary>
+        private Coroutine _dailyCountdown;
+        private Coroutine _adsCountdown;
 
         /// <summary>
         /// Rich-text countdown templates: in the hours form {0}, {1}, {2} are hours, minutes and
@@ -187,14 +193,14 @@ namespace DesertWars
 
             // The coroutines here are started on _updateProvider, so they belong to that component
             // rather than this one.
-            _updateProvider.StartCoroutine(DailyCooldownCoroutine());
+            _dailyCountdown = _updateProvider.Restart(_dailyCountdown, DailyCooldownCoroutine());
             if (!_freeStuffModule.IsOnAdsCooldown(FreeStuffModule.CooldownTypes.Chest, _sharedTime.Now))
             {
                 Price.text = string.Format("<color=#74E3E8FF>{0}</color> <sprite=\"freeStaff\" name=\"TV-Icon\">", _loc.Get("WhatchAd"));
             }
             else
             {
-                _updateProvider.StartCoroutine(AdsCooldownCoroutine());
+                _adsCountdown = _updateProvider.Restart(_adsCountdown, AdsCooldownCoroutine());
             }
         }
 
@@ -215,7 +221,7 @@ namespace DesertWars
             if (chestRewards == null) return;
 
             _chestAnimator.ShowChest(ChestType.Ad, _def, chestRewards);
-            _updateProvider.StartCoroutine(AdsCooldownCoroutine());
+            _adsCountdown = _updateProvider.Restart(_adsCountdown, AdsCooldownCoroutine());
         }
 
         private bool TryRecieveDailyReward()
@@ -230,7 +236,7 @@ namespace DesertWars
 
             // Runs after the claim so the label reflects the daily cooldown that has just started.
             SetupFreeChest();
-            _updateProvider.StartCoroutine(DailyCooldownCoroutine());
+            _dailyCountdown = _updateProvider.Restart(_dailyCountdown, DailyCooldownCoroutine());
             return true;
         }
 
@@ -256,11 +262,15 @@ namespace DesertWars
             }
 
             // After the countdown, the label becomes the watch-ad prompt while the daily claim is
-            // still used up. Otherwise it is set from the cleared builder.
+            // still used up. Otherwise it shows FREE.
             _stringBuilder.Length = 0;
             if (_freeStuffModule.IsOnDailyCooldown(type, _sharedTime.Now))
             {
                 _stringBuilder.ConcatFormat("<color=#74E3E8FF>{0}</color> <sprite=\"freeStaff\" name=\"TV-Icon\">", _loc.Get("WhatchAd"));
+            }
+            else
+            {
+                _stringBuilder.ConcatFormat("<color=#74E3E8FF>{0}</color>", "FREE");
             }
 
             Price.SetText(_stringBuilder);
@@ -278,15 +288,17 @@ namespace DesertWars
             _stringBuilder.Length = 0;
             _stringBuilder.ConcatFormat("<color=#74E3E8FF>{0}</color>", "FREE");
             Price.SetText(_stringBuilder);
-            // This stops only coroutines owned by this component.
-            StopAllCoroutines();
+            // The FREE label stays: an ad countdown still running on the provider stops.
+            _updateProvider.Stop(_adsCountdown);
         }
 
         void OnDestroy()
         {
-            // Unsubscribes so that a destroyed item is not refreshed on later locale changes.
+            // Unsubscribes so that a destroyed item is not refreshed on later locale changes, and
+            // stops its countdowns on the provider.
             _loc.OnChangeLocale -= UpdateView;
-            StopAllCoroutines();
+            _updateProvider.Stop(_dailyCountdown);
+            _updateProvider.Stop(_adsCountdown);
         }
     }
 }

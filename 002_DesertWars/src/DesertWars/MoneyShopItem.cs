@@ -51,6 +51,12 @@ namespace DesertWars
         private BankCardsDef _def;
         private StringBuilder _stringBuilder = new StringBuilder();
         private WaitForSeconds _timerUpdateStep = new WaitForSeconds(1);
+        /// <summary>
+        /// The countdowns this item runs on the update provider: each new one takes the place of
+        /// the one before, and both stop there when the item is destroyed.
+        /// </summary>
+        private Coroutine _dailyCountdown;
+        private Coroutine _adsCountdown;
 
         private string timeFormatNoTextHours = "<color=#009EC8FF>{0}</color><size=90%>h <color=#009EC8FF>{1}</color><size=90%>m</size> <color=#009EC8FF>{2}</color><size=90%>s</size>";
         private string timeFormatNoText = "<color=#009EC8FF>{0}</color><size=90%>m</size> <color=#009EC8FF>{1}</color><size=90%>s</size>";
@@ -74,8 +80,11 @@ namespace DesertWars
             if (_def == null || Price == null)
                 return;
 
-            // Fetched here because both setup methods below add listeners to it.
+            // Fetched here because both setup methods below add listeners to it. A second call
+            // (Def set again, prices refreshed) takes the old click handler off first.
             _btn = GetComponent<Button>();
+            _btn.onClick.RemoveListener(OnClickBuy);
+            _btn.onClick.RemoveListener(OnClickFree);
 
             // Only the last segment counts: an id ending in "_free" is a free item, and any other
             // ending, such as "_2", is paid.
@@ -123,7 +132,7 @@ namespace DesertWars
                 return;
             }
 
-            _updateProvider.StartCoroutine(DailyCooldownCoroutine());
+            _dailyCountdown = _updateProvider.Restart(_dailyCountdown, DailyCooldownCoroutine());
 
             if (!_freeStuffModule.IsOnAdsCooldown(FreeStuffModule.CooldownTypes.Hard, _sharedTime.Now))
             {
@@ -131,7 +140,7 @@ namespace DesertWars
             }
             else
             {
-                _updateProvider.StartCoroutine(AdsCooldownCoroutine());
+                _adsCountdown = _updateProvider.Restart(_adsCountdown, AdsCooldownCoroutine());
             }
         }
 
@@ -197,7 +206,7 @@ namespace DesertWars
             ShowRewardMessage();
 
 
-            _updateProvider.StartCoroutine(DailyCooldownCoroutine());
+            _dailyCountdown = _updateProvider.Restart(_dailyCountdown, DailyCooldownCoroutine());
             return true;
         }
 
@@ -219,7 +228,7 @@ namespace DesertWars
 
         private void RecieveAdsItem()
         {
-            _updateProvider.StartCoroutine(AdsCooldownCoroutine());
+            _adsCountdown = _updateProvider.Restart(_adsCountdown, AdsCooldownCoroutine());
             ShowRewardMessage();
         }
 
@@ -245,11 +254,15 @@ namespace DesertWars
             }
 
             // When the countdown ends, the label shows the watch-ad prompt while the daily grant
-            // is still used up; otherwise it is set from the cleared builder.
+            // is still used up; otherwise it shows FREE.
             _stringBuilder.Length = 0;
             if (_freeStuffModule.IsOnDailyCooldown(type, _sharedTime.Now))
             {
                 _stringBuilder.ConcatFormat("<color=#74E3E8FF>{0}</color> <sprite=\"freeStaff\" name=\"TV-Icon\">", Locale.Get("WhatchAd"));
+            }
+            else
+            {
+                _stringBuilder.ConcatFormat("<color=#74E3E8FF>{0}</color>", "FREE");
             }
 
             Price.SetText(_stringBuilder);
@@ -265,14 +278,17 @@ namespace DesertWars
             _stringBuilder.Length = 0;
             _stringBuilder.ConcatFormat("<color=#74E3E8FF>{0}</color>", "FREE");
             Price.SetText(_stringBuilder);
-            StopAllCoroutines();
+            // The FREE label stays: an ad countdown still running stops.
+            _updateProvider.Stop(_adsCountdown);
         }
 
         private void OnDestroy()
         {
-            // Detaches the locale handler that the base Awake attached.
+            // Detaches the handlers that the base Awake attached and stops the countdowns.
+            _purchaser.OnProductsLoaded -= UpdatePrice;
             Locale.OnChangeLocale -= UpdateView;
-            StopAllCoroutines();
+            _updateProvider.Stop(_dailyCountdown);
+            _updateProvider.Stop(_adsCountdown);
         }
     }
 }

@@ -28,10 +28,11 @@ namespace DesertWars
 
         private PremiumPackDef _def;
 
-        void Awake()
+        protected override void Awake()
         {
-            // Fills the [Dependency] fields from the shared container.
-            ContainerHolder.Container.BuildUp(this);
+            // The base fills the [Dependency] fields from the shared container and wires the
+            // refresh hooks, the best-offer badge and the click sounds.
+            base.Awake();
         }
 
         public PremiumPackDef Def

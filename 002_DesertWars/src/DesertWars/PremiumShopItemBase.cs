@@ -51,7 +51,7 @@ namespace DesertWars
         /// </summary>
         public bool IsFree = false;
 
-        void Awake()
+        protected virtual void Awake()
         {
             // Injection must happen before _purchaser and Locale are subscribed to below.
             ContainerHolder.Container.BuildUp(this);

@@ -211,8 +211,8 @@ namespace DesertWars
 
             _stringBuilder.Length = 0;
 
-            // 1 h 2 min 3 s becomes "1:02:03".
-            string returnPrefab = string.Format("{0:D1}:{1:D2}:{2:D2}", res.Hours, res.Minutes, res.Seconds);
+            // 1 h 2 min 3 s becomes "1:02:03", and a day and 2 h becomes "26:00:00".
+            string returnPrefab = string.Format("{0:D1}:{1:D2}:{2:D2}", (int)res.TotalHours, res.Minutes, res.Seconds);
 
             // The timer goes into the localized QuestCooldown text as its argument, on a new line
             // and at a larger size.

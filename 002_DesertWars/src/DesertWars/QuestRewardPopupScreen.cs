@@ -64,12 +64,12 @@ namespace DesertWars
 
         private void OnDisable()
         {
-            // Clears the runtime listeners so that re-enabling the popup does not stack the
-            // handlers added in OnEnable.
-            _closeOnTapAnywhere.onClick.RemoveAllListeners();
-            _closeButton.onClick.RemoveAllListeners();
-            _button.onClick.RemoveAllListeners();
-            _doubleButton.onClick.RemoveAllListeners();
+            // Removes the handlers added in OnEnable so that re-enabling the popup does not stack
+            // them; the click sounds added in Awake stay.
+            _closeOnTapAnywhere.onClick.RemoveListener(CloseOnTapAnywhere);
+            _closeButton.onClick.RemoveListener(CloseOnTapAnywhere);
+            _button.onClick.RemoveListener(CloseOnTapAnywhere);
+            _doubleButton.onClick.RemoveListener(WatchAds);
         }
         
         public void SetRewards(string rewardType, int amount)

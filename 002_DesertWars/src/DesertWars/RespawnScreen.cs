@@ -212,8 +212,9 @@ namespace DesertWars
 
         private void KillCountdown()
         {
+            // The countdown runs on the update provider, so it is stopped there.
             if (_countdownCoroutine != null)
-                StopCoroutine(_countdownCoroutine);
+                _updateProvider.StopCoroutine(_countdownCoroutine);
         }
     }
 }

@@ -279,6 +279,7 @@ namespace DesertWars
             // Each pass schedules the next number at the current _delay, and the Enable call then
             // pushes _delay on by 0.4 s. Example: Stars 10 and count 3 with _delay 0 show 8 at 0
             // s, 9 at 0.4 s and 10 at 0.8 s.
+            _delay = 0.0f;
             if (!_kingChestModule.IsInCooldown(_sharedTime.Now) && !_kingChestModule.CanOpen())
             {
                 for (int i = 0; i < count; i++)

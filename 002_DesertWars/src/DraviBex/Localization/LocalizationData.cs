@@ -25,11 +25,10 @@ namespace DraviBex.Localization
             return key != null && _languages[Language].TryGetValue(key, out var text) ? text : key;
         }
 
-        /// <summary>The text of the key filled with the values, made in the builder.</summary>
-        public string Format(string key, System.Text.StringBuilder builder, params object[] values)
+        /// <summary>The text of the key filled with the values (a builder gives the text it holds).</summary>
+        public string Format(string key, params object[] values)
         {
-            builder.Length = 0;
-            return builder.AppendFormat(Get(key), values).ToString();
+            return string.Format(Get(key), values);
         }
     }
 }

@@ -104,7 +104,8 @@ namespace DraviBex.SharedLogic.Modules
 				
 				_gameStatisticsModule.ContinueWinStreak();
 				
-				int ingame = GetBattleRevenueIngame(isPremium);
+				// The premium account's share comes from GivePremiumAccountBonus below.
+				int ingame = GetBattleRevenueIngame(false);
 				_moneyModule.AddIngame(ingame);
 				
 				if (isPremium) GivePremiumAccountBonus(isPremium);

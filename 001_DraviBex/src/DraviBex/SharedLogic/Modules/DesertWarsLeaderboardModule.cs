@@ -35,6 +35,8 @@ namespace DraviBex.SharedLogic.Modules
         [SharedCommand]
         internal void DebugSetHonorPoints(int points)
         {
+            if (!SharedLogicSettings.IsDebug) return;
+
             SetHonorPoints(points);
         }
     }

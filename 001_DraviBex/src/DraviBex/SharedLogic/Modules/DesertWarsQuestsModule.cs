@@ -240,6 +240,10 @@ namespace DraviBex.SharedLogic.Modules
         [SharedCommand]
         internal void GiveAdsReal(int amount)
         {
+            // The ad doubles a quest's premium reward, so only such a reward's amount is credited.
+            if (!_questDefs.Any(q => _chestsRewardDefs.Any(r => r.Id == q.RevenueId && r.ItemType == "real" && r.Amount == amount)))
+                return;
+
             _moneyModule.AddReal(amount);
         }
 

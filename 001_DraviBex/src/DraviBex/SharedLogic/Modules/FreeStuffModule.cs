@@ -94,6 +94,11 @@ namespace DraviBex.SharedLogic.Modules
         [SharedCommand]
         internal void GiveAdsHardToPlayer(string id)
         {
+            if (IsOnAdsCooldown(CooldownTypes.Hard, CommandTimestamp))
+            {
+                return;
+            }
+
             _moneyModule.AddReal(GetBankCardsDefByID(id).Amount);
             State.LastAdsHardMoneyTimestamp = CommandTimestamp.Ticks;
             OnAdsStuffClaimed.Schedule(CooldownTypes.Hard);

@@ -48,10 +48,15 @@ namespace DraviBex.SharedLogic.Modules
         string GetNextChestTag()
         {
             int i = State.CurrentChestOrderIndex;
+            bool wrapped = false;
             while (true)
             {
                 if (!_chestOrdersDict.ContainsKey(i.ToString()))
                 {
+                    // A whole lap with no chest to give (every order one-time, or none) gives the crown chest.
+                    if (wrapped)
+                        return ChestTag;
+                    wrapped = true;
                     i = 0;
                     State.CurrentLapInChestMap++;
                     continue;
