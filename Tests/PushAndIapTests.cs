@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DraviBex.Utils;
 using System.Reflection;
 using DesertWars;
+using DraviBex.Utils;
 using UnityDI;
 using UnityEngine.Purchasing;
 using Xunit;
