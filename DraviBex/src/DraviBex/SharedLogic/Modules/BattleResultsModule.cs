@@ -10,7 +10,7 @@ namespace DraviBex.SharedLogic.Modules
 	public class BattleResultsModule : SharedLogicModule<BattleResultsModuleState>
 	{
 		[GooglePageRef("BattleRevenues")]
-		[Dependency] private List<BattleRevenueDef> _battleRevenueDefsDict;
+		[Dependency] private List<BattleRevenueDef> _battleRevenueDefs;
 		
 		[Dependency]
 		private MoneyModule _moneyModule;
@@ -41,9 +41,6 @@ namespace DraviBex.SharedLogic.Modules
 
 		[Dependency]
 		private GameStatisticsModule _gameStatisticsModule;
-		
-		[Dependency]
-		private BattleResultsModule _battleResultsModule;
 		
 		[Dependency]
 		private CarsModule _carsModule;
@@ -94,7 +91,7 @@ namespace DraviBex.SharedLogic.Modules
 					battleResult.FirstVictory = ++State.FirstBattlesBonusCounter < 3;
 				}
 
-				_battleResultsModule.State.GotChest = _chestSlotsModule.AddChest();
+				State.GotChest = _chestSlotsModule.AddChest();
 
  				_kingChestModule.AddStar();
  				
@@ -207,10 +204,10 @@ namespace DraviBex.SharedLogic.Modules
 		private BattleRevenueDef GetBattleRewardDef()
 		{
 			int playerLevel = _experienceModule.Level;
-			BattleRevenueDef battleRevenueDef = _battleRevenueDefsDict[_battleRevenueDefsDict.Count-1];
-			for (int i = 0; i < _battleRevenueDefsDict.Count; i++)
+			BattleRevenueDef battleRevenueDef = _battleRevenueDefs[_battleRevenueDefs.Count-1];
+			for (int i = 0; i < _battleRevenueDefs.Count; i++)
 			{
-				BattleRevenueDef def = _battleRevenueDefsDict[i];
+				BattleRevenueDef def = _battleRevenueDefs[i];
 				if (def.PlayerLevel == playerLevel)
 				{
 					battleRevenueDef = def;
@@ -223,9 +220,7 @@ namespace DraviBex.SharedLogic.Modules
 
 		public int GetBattleRevenueIngame(bool isPremium)
 		{
-			BattleRevenueDef battleRevenueDef = GetBattleRewardDef();
-			BattleResult battleResult = State.BattleResult;
-			int battleRevenueIngame = battleRevenueDef.VictoryIngame;
+			int battleRevenueIngame = GetBattleRewardDef().VictoryIngame;
 			if (isPremium)
 				battleRevenueIngame *= (int)PremiumAccountCoeff;
 
@@ -234,11 +229,7 @@ namespace DraviBex.SharedLogic.Modules
 
 		public int GetBattleRevenueReal()
 		{
-			BattleRevenueDef battleRevenueDef = GetBattleRewardDef();
-			BattleResult battleResult = State.BattleResult;
-			int battleRevenueReal = battleRevenueDef.VictoryReal;
-
-			return battleRevenueReal;
+			return GetBattleRewardDef().VictoryReal;
 		}
 
 		[SharedCommand]

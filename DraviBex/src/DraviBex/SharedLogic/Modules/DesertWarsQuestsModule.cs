@@ -69,15 +69,15 @@ namespace DraviBex.SharedLogic.Modules
 
         internal void IncrementQuestWithAdditionalParam(string questID, string paramRequired, int delta)
         {
-            var requiredQuestState = _questDefs.FirstOrDefault(x => x.Id == questID);
-            if (requiredQuestState == null)
+            var requiredQuestDef = _questDefs.FirstOrDefault(x => x.Id == questID);
+            if (requiredQuestDef == null)
             {
                 return;
             }
 
             var questState = _questStates.FirstOrDefault(x => x.Id == questID);
             if (questState == null || 
-                String.IsNullOrEmpty(requiredQuestState.QuestType) || 
+                String.IsNullOrEmpty(requiredQuestDef.QuestType) || 
                 !questState.AdditionalQuestParameter.Equals(paramRequired))
             {
                 return;
@@ -96,16 +96,16 @@ namespace DraviBex.SharedLogic.Modules
             questState.AdditionalQuestParameter = parameter;
         }
 
-        protected override void GiveRevenue(QuestState questDef, bool doubleRevenue, DateTime dateTime)
+        protected override void GiveRevenue(QuestState questState, bool doubleRevenue, DateTime dateTime)
         {
-            var revenueTag = _questDefsDictionary[questDef.Id].RevenueId;
+            var revenueTag = _questDefsDictionary[questState.Id].RevenueId;
             var revenue = _chestsRewardDefs.FirstOrDefault(q => q.Id == revenueTag);
             
             if (revenue == null)
             {
                 throw new Exception(
-                    "Can't find revenue with id " + _questDefsDictionary[questDef.Id].RevenueId +
-                    " specified in quest def with id " + questDef.Id);
+                    "Can't find revenue with id " + _questDefsDictionary[questState.Id].RevenueId +
+                    " specified in quest def with id " + questState.Id);
             }
             
             AddRevenue(revenue, doubleRevenue);

@@ -133,7 +133,7 @@ namespace DraviBex.SharedLogic.Modules
 			return 0;
 		}
 
-		protected abstract void GiveRevenue(QuestState questDef, bool doubleRevenue, DateTime dateTime);
+		protected abstract void GiveRevenue(QuestState questState, bool doubleRevenue, DateTime dateTime);
 
 		protected abstract void ReplaceQuestOnNewRandom(string questId, DateTime time);
 
