@@ -182,10 +182,10 @@ public class TokenShopItem : MonoBehaviour
 
     public void Buy()
     {
-        var baloonHint = _gui.Get<BalloonHint>();
-        if (baloonHint != null)
+        var balloonHint = _gui.Get<BalloonHint>();
+        if (balloonHint != null)
         {
-            baloonHint.HideBalloonHint();
+            balloonHint.HideBalloonHint();
         }
 
         var slot = _tokenShopModule.GetItemInSlot(slotId);

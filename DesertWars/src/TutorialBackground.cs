@@ -109,9 +109,9 @@ public class TutorialBackground : MonoBehaviour
         // PingPong moves 0→1→0, and 1 − t² turns that into an eased height. At t = 0 the offset is
         // 75 plus half the sprite height, and at t = 1 it is half the height. The timer runs at 2
         // per second, so each full bounce takes one second.
-        var temp = Mathf.PingPong(timer, 1);
-        temp = 1 - temp * temp;
-        arrowSprite.transform.localPosition = new Vector3(0f, 75f * temp + arrowSprite.rect.height / 2f, 0f);
+        var bounce = Mathf.PingPong(timer, 1);
+        bounce = 1 - bounce * bounce;
+        arrowSprite.transform.localPosition = new Vector3(0f, 75f * bounce + arrowSprite.rect.height / 2f, 0f);
         timer += Time.deltaTime * 2;
     }
 }

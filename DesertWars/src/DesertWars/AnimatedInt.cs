@@ -47,7 +47,7 @@ namespace DesertWars
 				{
 					// The step is truncated to int but is at least 1: speed 100 at deltaTime 0.016
 					// adds 1, since 1.6 becomes 1, and speed 50 (0.8) adds 1 as well.
-					this._currentValue += Mathf.Max(1, (int)((float)this._speed * Time.deltaTime));
+					this._currentValue += Mathf.Max(1, (int)(this._speed * Time.deltaTime));
 					if (this._currentValue >= this._targetValue)
 					{
 						this._currentValue = this._targetValue;
@@ -63,7 +63,7 @@ namespace DesertWars
 						this.text = string.Format("{0}", this._currentValue);
 						return;
 					}
-					this._currentValue -= Mathf.Max(1, (int)((float)this._downSpeed * Time.deltaTime));
+					this._currentValue -= Mathf.Max(1, (int)(this._downSpeed * Time.deltaTime));
 					if (this._currentValue <= this._targetValue)
 					{
 						this._currentValue = this._targetValue;

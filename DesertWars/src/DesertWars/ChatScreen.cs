@@ -137,18 +137,18 @@ namespace DesertWars
         {
 
             // Each entry starts with a space and a line break, followed by "sender: text".
-            string resStr = string.Format(" {0} {1}: {2}", System.Environment.NewLine, from, msg);
+            string entry = string.Format(" {0} {1}: {2}", System.Environment.NewLine, from, msg);
 
-            long textlength = resStr.Length + _messagesText.text.Length;
+            long textLength = entry.Length + _messagesText.text.Length;
 
-            string newTextBox = _messagesText.text + resStr;
+            string newTextBox = _messagesText.text + entry;
 
             // Drops as many characters from the start as the new entry is long, which may cut an
             // older line in the middle. For example, 32760 existing characters plus a 20-character
             // entry reach the cap, so the first 20 are removed.
-            if (textlength >= _maxLength)
+            if (textLength >= _maxLength)
             {
-                newTextBox = newTextBox.Substring(resStr.Length);
+                newTextBox = newTextBox.Substring(entry.Length);
             }
 
             _messagesText.text = newTextBox;

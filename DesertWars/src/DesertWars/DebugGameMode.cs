@@ -184,13 +184,13 @@ namespace DesertWars
         /// </summary>
         Texture2D MakeTex(int width, int height, Color col)
         {
-            Color[] pix = new Color[width * height];
-            for (int i = 0; i < pix.Length; ++i)
+            Color[] pixels = new Color[width * height];
+            for (int i = 0; i < pixels.Length; ++i)
             {
-                pix[i] = col;
+                pixels[i] = col;
             }
             Texture2D result = new Texture2D(width, height);
-            result.SetPixels(pix);
+            result.SetPixels(pixels);
             result.Apply();
             return result;
         }
@@ -309,15 +309,15 @@ namespace DesertWars
             }
 
 
-            VehicleBotInput vbc = botGo.GetComponent<VehicleBotInput>();
+            VehicleBotInput botInput = botGo.GetComponent<VehicleBotInput>();
             // Disabling bot input and zeroing throttle, brake and steering leaves the car with no
             // driving commands.
-            vbc.enabled = false;
+            botInput.enabled = false;
 
-            VehicleController vc = botGo.GetComponent<EVP.VehicleController>();
-            vc.throttleInput = 0;
-            vc.brakeInput = 0;
-            vc.steerInput = 0;
+            VehicleController botController = botGo.GetComponent<EVP.VehicleController>();
+            botController.throttleInput = 0;
+            botController.brakeInput = 0;
+            botController.steerInput = 0;
 
             var targetSelector = botCar.GetComponentInChildren<TargetSelector>();
             // TargetSelector and VehiclePath are disabled too, so the bot does not pick targets or

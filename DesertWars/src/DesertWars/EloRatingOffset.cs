@@ -24,14 +24,14 @@ namespace DesertWars
 				daysFromLastRun,
 				string.Join(",", customizationIds)
 			}));
-			int num = originalElo;
+			int elo = originalElo;
 			// Example: rating 1500 at level 3 gives 1501, and at level 2 it stays 1500.
 			if (playerLevel > 2)
 			{
-				num++;
+				elo++;
 			}
-			Debug.Log("Modified elo: " + num);
-			return num;
+			Debug.Log("Modified elo: " + elo);
+			return elo;
 		}
 	}
 }

@@ -103,14 +103,14 @@ namespace DesertWars
       /// the array length throws with a message giving both numbers; a negative id fails at the
       /// array index with IndexOutOfRangeException instead.
       /// </summary>
-      public void SetSpawnAvailability(int id, bool flag)
+      public void SetSpawnAvailability(int id, bool isAvailable)
       {
          if (id >= _cubeSpawnPoints.Length)
          {
             throw new Exception("ID is out of range (" + id + " out of " + _cubeSpawnPoints.Length + ")");
          }
 
-         _spawnPointAvailability[_cubeSpawnPoints[id]] = flag;
+         _spawnPointAvailability[_cubeSpawnPoints[id]] = isAvailable;
       }
 
       private void Awake()
@@ -155,9 +155,9 @@ namespace DesertWars
       /// The event's int is used as an index into _cubeSpawnPoints, so that spawn point becomes
       /// available again.
       /// </summary>
-      private void OnPickedUp(int obj)
+      private void OnPickedUp(int spawnPointId)
       {
-         SetSpawnAvailability(obj, true);
+         SetSpawnAvailability(spawnPointId, true);
       }
 
       private void OnScoreboardStateUpdatedInt()
@@ -711,8 +711,8 @@ namespace DesertWars
       {
          PhotonNetwork.Disconnect();
 
-         var boot = ContainerHolder.Container.Resolve<MenuInitializer>();
-         boot.GotoMainMenu(_config.DisableTutorial || _expModule.MatchesWon > 0);
+         var menuInitializer = ContainerHolder.Container.Resolve<MenuInitializer>();
+         menuInitializer.GotoMainMenu(_config.DisableTutorial || _expModule.MatchesWon > 0);
       }
 
       /// <summary>

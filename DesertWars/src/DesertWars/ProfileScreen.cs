@@ -78,9 +78,9 @@ namespace DesertWars
         {
             float distanceKm = distanceMeters / 1000f;
             
-            var forumatString = _localizationData.Get("distance_in_miles");
+            var formatString = _localizationData.Get("distance_in_miles");
 
-            return string.Format(forumatString, distanceKm / 1.60934f);
+            return string.Format(formatString, distanceKm / 1.60934f);
         }
 
         public void Close()

@@ -66,7 +66,7 @@ namespace DesertWars
             _questModule.OnQuestCompleted.Unsubscribe(OnQuestCompleted);
         }
 
-        private void OnQuestCompleted(QuestDef q)
+        private void OnQuestCompleted(QuestDef questDef)
         {
             Rebuild();
         }
@@ -77,9 +77,9 @@ namespace DesertWars
             _questModule.OnRerollFailed.Unsubscribe(OnRerollFailed);
         }
 
-        private void OnQuestError(string s)
+        private void OnQuestError(string error)
         {
-            Debug.LogError(s);
+            Debug.LogError(error);
         }
 
         private void OnRerollFailed(TimeSpan timeToNextReroll)
@@ -129,15 +129,15 @@ namespace DesertWars
 
                 if (_questClass != questClass)
                     continue;
-                var q = _questDefsDictionary[quests[i].Id];
+                var questDef = _questDefsDictionary[quests[i].Id];
                 // Hides a quest once its completion is registered and its reward is taken, unless
                 // the definition forces it to stay visible.
-                if (!q.AlwaysVisible && quests[i].CompleteRegistred && quests[i].RevenueUsed)
+                if (!questDef.AlwaysVisible && quests[i].CompleteRegistred && quests[i].RevenueUsed)
                     continue;
                 
                 var item = Instantiate(_questPrefab, _questContainer, false);
 
-                item.Init(q);
+                item.Init(questDef);
                 realCount++;
             }
 

@@ -191,32 +191,32 @@ namespace DesertWars
         /// </summary>
         private void Update()
         {
-            var res = GetCooldown();
+            var cooldown = GetCooldown();
             
             if (_cooldownLocker != null)
             {
-                _cooldownLocker.SetActive(res.Ticks > 0);
+                _cooldownLocker.SetActive(cooldown.Ticks > 0);
             }
             
             if (_adsButton != null)
             {
                 // With 45 minutes left the ad button shows; with 20 minutes left it is hidden.
-                _adsButton.gameObject.SetActive(res.Ticks > TimeSpan.FromMinutes(_minimalCooldownMinutes).Ticks);
+                _adsButton.gameObject.SetActive(cooldown.Ticks > TimeSpan.FromMinutes(_minimalCooldownMinutes).Ticks);
             }
             
             // The active container shows once the cooldown reaches zero or goes negative, and the
             // inactive one shows while time remains.
-            _activeState.SetActiveFast(res.Ticks <= 0);
-            _inActiveState.SetActiveFast(res.Ticks > 0);
+            _activeState.SetActiveFast(cooldown.Ticks <= 0);
+            _inActiveState.SetActiveFast(cooldown.Ticks > 0);
 
             _stringBuilder.Length = 0;
 
             // 1 h 2 min 3 s becomes "1:02:03", and a day and 2 h becomes "26:00:00".
-            string returnPrefab = string.Format("{0:D1}:{1:D2}:{2:D2}", (int)res.TotalHours, res.Minutes, res.Seconds);
+            string timer = string.Format("{0:D1}:{1:D2}:{2:D2}", (int)cooldown.TotalHours, cooldown.Minutes, cooldown.Seconds);
 
             // The timer goes into the localized QuestCooldown text as its argument, on a new line
             // and at a larger size.
-            _stringBuilder.ConcatFormat(_localizationData.Get("QuestCooldown"), "\n<size=50>" + returnPrefab + "</size>");
+            _stringBuilder.ConcatFormat(_localizationData.Get("QuestCooldown"), "\n<size=50>" + timer + "</size>");
 
             if (_cooldownText != null)
                 _cooldownText.SetText(_stringBuilder);
@@ -366,7 +366,7 @@ namespace DesertWars
             {
                 _progress.text = string.Format(
                     _localizationData.Get("QuestProgress"),
-                    Mathf.RoundToInt((float)QuestState.Completed) + QuestDef.AmountOffset,
+                    Mathf.RoundToInt(QuestState.Completed) + QuestDef.AmountOffset,
                     QuestDef.Amount + QuestDef.AmountOffset);
             }
             else
@@ -380,7 +380,7 @@ namespace DesertWars
             }
 
             _progress.text = string.Format(_localizationData.Get("QuestProgress"),
-                Mathf.RoundToInt((float)QuestState.Completed) + QuestDef.AmountOffset,
+                Mathf.RoundToInt(QuestState.Completed) + QuestDef.AmountOffset,
                 QuestDef.Amount + QuestDef.AmountOffset);
 
             if (_getRevenueButton != null)
@@ -407,14 +407,14 @@ namespace DesertWars
             // or above Amount the completed colors are used.
             if (QuestState.Completed > 0)
             {
-                var res = QuestState.Completed >= QuestDef.Amount;
+                var isCompleted = QuestState.Completed >= QuestDef.Amount;
                 
-                _progressContainer.color = res ? _completed : _inProgress;
-                _progressBackground.color = res ? _completedBackground : _inProgressBackground;
+                _progressContainer.color = isCompleted ? _completed : _inProgress;
+                _progressBackground.color = isCompleted ? _completedBackground : _inProgressBackground;
                 _rewardsBackground.color = _inProgressBackgroundLight;
-                _name.color = res ? _completed : _inProgress;
+                _name.color = isCompleted ? _completed : _inProgress;
                 _description.color = _inProgress;
-                _progress.color = res ? _completed : _inProgress;
+                _progress.color = isCompleted ? _completed : _inProgress;
             }
         }
 
