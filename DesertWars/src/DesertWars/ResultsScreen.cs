@@ -295,7 +295,7 @@ namespace DesertWars
             if (_kingChestModule.CanOpen())
             {
                 _stringBuilder.Length = 0;
-                _stringBuilder.ConcatFormat("<color=#74E3E8FF>{0}</color>/{1}", _kingChestModule.Stars, 25);
+                _stringBuilder.ConcatFormat("<color=#74E3E8FF>{0}</color>/{1}", _kingChestModule.Stars, KingChestModule.MaxStars);
                 _kingChestCounter.SetText(_stringBuilder);
             }
 
@@ -411,7 +411,7 @@ namespace DesertWars
                 var rewards = SharedLogicCommand.KingChestModule.TryOpenChest();
 
                 var popup = _gui.Show<ChestPopupScreen>((GuiScreenType)6);
-                popup.ShowRewards("chest_crown", rewards);
+                popup.ShowRewards(KingChestModule.ChestTag, rewards);
             }
 
         }
@@ -495,7 +495,7 @@ namespace DesertWars
             if (premiumRewards != null)
             {
                 var popup = _gui.Show<ChestPopupScreen>((GuiScreenType)4);
-                popup.ShowRewards("chest_premium", premiumRewards);
+                popup.ShowRewards(BattleResultsModule.ChestTag, premiumRewards);
             }
 			
             SharedLogicCommand.BattleResultsModule.CleanResult();
@@ -558,9 +558,9 @@ namespace DesertWars
         {
             yield return new WaitForSeconds(delay);
             _stringBuilder.Length = 0;
-            _stringBuilder.ConcatFormat("<color=#74E3E8FF>{0}</color>/{1}", value, 25);
+            _stringBuilder.ConcatFormat("<color=#74E3E8FF>{0}</color>/{1}", value, KingChestModule.MaxStars);
             text.SetText(_stringBuilder);
-			_kingChestSlider.value = _kingChestModule.Stars / 25f;
+			_kingChestSlider.value = _kingChestModule.Stars / (float) KingChestModule.MaxStars;
         }
 
         /// <summary>
