@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public static class ButtonExtension
 {
-	public static void MyExtMethod(this Selectable button)
+	public static void UseSpriteSwap(this Selectable button)
 	{
 		button.transition = Selectable.Transition.SpriteSwap;
 	}

@@ -37,7 +37,7 @@ public class Tutorial : MonoBehaviour
     /// Filled on the first ShowStep from the background's children, inactive ones included, and
     /// reused after that.
     /// </summary>
-    private TutorialPopup[] tutorialPoups;
+    private TutorialPopup[] tutorialPopups;
     private Transform currentRoot;
     /// <summary>
     /// Saved in ShowStep just before the target is reparented, so HideStep can put it back in the
@@ -69,7 +69,7 @@ public class Tutorial : MonoBehaviour
 
         // Must run before the check below, because that check compares against the CurrentStep it
         // sets.
-        Initalize();
+        Initialize();
 
         if (button == null)
         {
@@ -90,7 +90,7 @@ public class Tutorial : MonoBehaviour
         }
     }
 
-    private void Initalize()
+    private void Initialize()
     {
         if (initialized)
         {
@@ -242,20 +242,20 @@ public class Tutorial : MonoBehaviour
             tutorialBackground.ShowArrowRight(targetGameObject.transform.localPosition + Vector3.right * width);
         }
 
-        if (tutorialPoups == null)
+        if (tutorialPopups == null)
         {
-            tutorialPoups = tutorialBackground.GetComponentsInChildren<TutorialPopup>(true);
+            tutorialPopups = tutorialBackground.GetComponentsInChildren<TutorialPopup>(true);
         }
 
-        for (var i = 0; i < tutorialPoups.Length; i++)
+        for (var i = 0; i < tutorialPopups.Length; i++)
         {
             // Only the hint popups whose step equals CurrentStep stay active.
-            tutorialPoups[i].gameObject.SetActive(tutorialPoups[i].step == CurrentStep);
+            tutorialPopups[i].gameObject.SetActive(tutorialPopups[i].step == CurrentStep);
         }
 
         // Raises the popups' shared parent above the reparented target so that the hints draw on
         // top of it. This needs at least one TutorialPopup under the background.
-        tutorialPoups[0].transform.parent.SetAsLastSibling();
+        tutorialPopups[0].transform.parent.SetAsLastSibling();
 
         // Clicking the highlighted button finishes the step. HideStep removes this listener again.
         button.onClick.AddListener(NextStep);

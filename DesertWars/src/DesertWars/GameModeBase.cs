@@ -369,7 +369,7 @@ namespace DesertWars
       /// <summary>
       /// Hides the starting screen if one was shown and rebuilds the HUD with zero scores and
       /// cleared texts. It sets MatchStarted, lifts the movement block, and resets the travelled
-      /// distance and MatchStartTime. StateFinishMatch and OnLeaveBatte later read these values for
+      /// distance and MatchStartTime. StateFinishMatch and OnLeaveBattle later read these values for
       /// distance and duration.
       /// </summary>
       protected virtual void StateStartMatch(StartMatch startMatch)
@@ -501,7 +501,7 @@ namespace DesertWars
          }
 
          _battleResultsCollector.BattleResult.Collected = _scoreboardStateHolder.GetScore(id);
-         _battleResultsCollector.OnBattleEnd((isVictory));
+         _battleResultsCollector.OnBattleEnd(isVictory);
          // Registers the result together with the subscription flag, adds the travelled distance
          // truncated to an int, and counts one more played game.
          SharedLogicCommand.BattleResultsModule.RegisterResult(_battleResultsCollector.BattleResult, _purchaser.IsAnySubscriptionActive());
@@ -738,18 +738,18 @@ namespace DesertWars
       {
          if (paused)
          {
-            OnLeaveBatte("ExitGame");
+            OnLeaveBattle("ExitGame");
          }
       }
 
       private void OnExitToMenu()
       {
-         OnLeaveBatte("ExitToMenu");
+         OnLeaveBattle("ExitToMenu");
       }
 
       private void OnExitGame()
       {
-         OnLeaveBatte("ExitGame");
+         OnLeaveBattle("ExitGame");
       }
 
       [Dependency]
@@ -763,9 +763,9 @@ namespace DesertWars
       /// started), the abandon type, the local player's frags, deaths and score, the active car and
       /// weapon, and the room Guid. It does not leave the room itself.
       /// </summary>
-      public void OnLeaveBatte(string abandonType)
+      public void OnLeaveBattle(string abandonType)
       {
-         Debug.LogError("OnLeaveBatte : " + abandonType);
+         Debug.LogError("OnLeaveBattle : " + abandonType);
          var car = _carsModule.ActiveCarClone;
          var id = PhotonNetwork.player.ID;
          GameStatistics.OnBattleAbandoned(

@@ -180,14 +180,14 @@ namespace DesertWars
             // Same rule for the free crystal card on the crystal tab (2).
             foreach (Transform t in _hardMoneyContainer.transform)
             {
-                var lootBoxShopItem = t.GetComponent<MoneyShopItem>();
-                if (_currentTab == 2 && hasFreeMoney && lootBoxShopItem.IsFree)
+                var moneyShopItem = t.GetComponent<MoneyShopItem>();
+                if (_currentTab == 2 && hasFreeMoney && moneyShopItem.IsFree)
                 {
-                    lootBoxShopItem.ShowParticles();
+                    moneyShopItem.ShowParticles();
                 }
                 else
                 {
-                    lootBoxShopItem.HideParticles();
+                    moneyShopItem.HideParticles();
                 }
             }
         }
@@ -215,7 +215,7 @@ namespace DesertWars
             
             // Three token cards with slot ids 0 to 2, each reading its deal from the module slot
             // with the same id.
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < TokenShopModule.SlotsCount; i++)
             {
                 var item = Instantiate(_tokenShopItemPrefab, _tokenShopContainer, false);
                 item.slotId = i;
@@ -269,9 +269,9 @@ namespace DesertWars
 
             // Includes inactive buttons, so buttons on hidden tabs also get the click sound.
             var allButtons = GetComponentsInChildren<Button>(true);
-            foreach (var allButton in allButtons)
+            foreach (var button in allButtons)
             {
-                allButton.onClick.AddListener(() => { MasterAudio.PlaySound("UiClick"); });
+                button.onClick.AddListener(() => { MasterAudio.PlaySound("UiClick"); });
             }
 
             // Set before ShowTab and UpdateFreeStuff so that UpdateFreeStuff gets past its early

@@ -403,14 +403,14 @@ namespace DesertWars
         {            
             if (!_kingChestModule.CanOpen())
             {
-                _gui.Show<SuperChestPopupScreen>((GuiScreenType)6);
+                _gui.Show<SuperChestPopupScreen>(GuiScreenType.TopPopup);
             }
             else
             {
 
                 var rewards = SharedLogicCommand.KingChestModule.TryOpenChest();
 
-                var popup = _gui.Show<ChestPopupScreen>((GuiScreenType)6);
+                var popup = _gui.Show<ChestPopupScreen>(GuiScreenType.TopPopup);
                 popup.ShowRewards(KingChestModule.ChestTag, rewards);
             }
 
@@ -479,7 +479,7 @@ namespace DesertWars
 
         public void BuyPremium()
         {
-            _gui.Show<PremiumScreen>((GuiScreenType)6);
+            _gui.Show<PremiumScreen>(GuiScreenType.TopPopup);
         }
 
         /// <summary>
@@ -494,7 +494,7 @@ namespace DesertWars
             var premiumRewards = SharedLogicCommand.BattleResultsModule.TryOpenPremiumChest(_purchaser.IsAnySubscriptionActive());
             if (premiumRewards != null)
             {
-                var popup = _gui.Show<ChestPopupScreen>((GuiScreenType)4);
+                var popup = _gui.Show<ChestPopupScreen>(GuiScreenType.Popup);
                 popup.ShowRewards(BattleResultsModule.ChestTag, premiumRewards);
             }
 			
