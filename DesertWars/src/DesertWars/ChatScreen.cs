@@ -62,7 +62,7 @@ namespace DesertWars
         }
 
         /// <summary>
-        /// Limit on the number of characters in the message text box, checked in OnRecieveMessage.
+        /// Limit on the number of characters in the message text box, checked in OnReceiveMessage.
         /// </summary>
         int _maxLength = 32767;
 
@@ -98,7 +98,7 @@ namespace DesertWars
             _chat.Init(_playerIdentity.PlayerName, _config.ChatIp, _config.ChatPort);
             _chat.OnConnected += OnChangeConnection;
             _chat.OnDisconnected += OnChangeConnection;
-            _chat.OnReceiveMessage += OnRecieveMessage;
+            _chat.OnReceiveMessage += OnReceiveMessage;
 
             Connect();
 
@@ -133,7 +133,7 @@ namespace DesertWars
 
         static string[] _randomColors = new string[] { "blue", "brown", "cyan", "lime", "orange", "teal", "yellow" };
 
-        void OnRecieveMessage(string from, string msg)
+        void OnReceiveMessage(string from, string msg)
         {
 
             // Each entry starts with a space and a line break, followed by "sender: text".
@@ -173,7 +173,7 @@ namespace DesertWars
             _chat.OnInit -= LateInit;
             _chat.OnConnected -= OnChangeConnection;
             _chat.OnDisconnected -= OnChangeConnection;
-            _chat.OnReceiveMessage -= OnRecieveMessage;
+            _chat.OnReceiveMessage -= OnReceiveMessage;
 
             // Destroying the window also ends the chat connection.
             _chat.Disconnect();

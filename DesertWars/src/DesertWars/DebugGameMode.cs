@@ -141,7 +141,6 @@ namespace DesertWars
             var car = carGo.GetComponent<CarScript>();
             car.SpawnCar(carState, Team.TEAM_1, 0, false);
 
-            VehicleController playerVehicleController = carGo.GetComponent<VehicleController>();
             var carRestore = carGo.GetComponent<CarRestoreScript>();
             // CarRestoreScript is switched off on the player's car.
             carRestore.enabled = false;

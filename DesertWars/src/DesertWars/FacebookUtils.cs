@@ -23,11 +23,11 @@ namespace DesertWars
 			}
 			// Outside the editor the picture comes from the Graph API for this id, while the
 			// editor loads a fixed image instead.
-			WWW url = new WWW((!Application.isEditor) ? ("https://graph.facebook.com/" + facebookId + "/picture?type=square") : "https://images.example/profile/avatar_400x400.jpg");
-			yield return url;
+			WWW request = new WWW((!Application.isEditor) ? ("https://graph.facebook.com/" + facebookId + "/picture?type=square") : "https://images.example/profile/avatar_400x400.jpg");
+			yield return request;
 			// A failed download leaves the avatar as it was.
-			if (string.IsNullOrEmpty(url.error))
-				target.Avatar = url.texture;
+			if (string.IsNullOrEmpty(request.error))
+				target.Avatar = request.texture;
 		}
 
 		public static IEnumerator LoadUserImage(string facebookId, RawImage targetImage)
@@ -36,10 +36,10 @@ namespace DesertWars
 			{
 				yield break;
 			}
-			WWW url = new WWW((!Application.isEditor) ? ("https://graph.facebook.com/" + facebookId + "/picture?type=square") : "https://images.example/profile/avatar_400x400.jpg");
-			yield return url;
-			if (string.IsNullOrEmpty(url.error))
-				targetImage.texture = url.texture;
+			WWW request = new WWW((!Application.isEditor) ? ("https://graph.facebook.com/" + facebookId + "/picture?type=square") : "https://images.example/profile/avatar_400x400.jpg");
+			yield return request;
+			if (string.IsNullOrEmpty(request.error))
+				targetImage.texture = request.texture;
 		}
 
 		public static IEnumerator LoadUserName(string facebookId, Action<string> onComplete)

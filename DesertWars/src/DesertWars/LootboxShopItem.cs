@@ -172,10 +172,10 @@ namespace DesertWars
 
             // The daily claim is tried first; the ad path runs only when that claim yields
             // nothing.
-            if (TryRecieveDailyReward())
+            if (TryReceiveDailyReward())
                 return;
 
-            TryRecieveAdsReward();
+            TryReceiveAdsReward();
         }
 
         /// <summary>
@@ -204,18 +204,18 @@ namespace DesertWars
             }
         }
 
-        private bool TryRecieveAdsReward()
+        private bool TryReceiveAdsReward()
         {
             if (_freeStuffModule.IsOnAdsCooldown(FreeStuffModule.CooldownTypes.Chest, _sharedTime.Now))
                 return false;
 
             // The chest is granted only in the ad callback; true here means the ad was requested,
             // not that a chest was given.
-            _ads.ShowAd(RecieveAdsChest, "rewardedVideo");
+            _ads.ShowAd(ReceiveAdsChest, "rewardedVideo");
             return true;
         }
 
-        private void RecieveAdsChest()
+        private void ReceiveAdsChest()
         {
             var chestRewards = SharedLogicCommand.FreeStuffModule.GiveAdsChestToPlayer(_def.Tag);
             if (chestRewards == null) return;
@@ -224,7 +224,7 @@ namespace DesertWars
             _adsCountdown = _updateProvider.Restart(_adsCountdown, AdsCooldownCoroutine());
         }
 
-        private bool TryRecieveDailyReward()
+        private bool TryReceiveDailyReward()
         {
             // The shared-logic command decides eligibility itself; null means no daily chest,
             // which sends OnClickFree on to the ad path.

@@ -186,13 +186,13 @@ namespace DesertWars
             if (!_clickable)
                 return;
 
-            if (TryRecieveDailyReward())
+            if (TryReceiveDailyReward())
                 return;
 
-            TryRecieveAdsReward();
+            TryReceiveAdsReward();
         }
 
-        private bool TryRecieveDailyReward()
+        private bool TryReceiveDailyReward()
         {
             // Unlike the chest item, eligibility is checked here before the grant command is sent.
             if (_freeStuffModule.IsOnDailyCooldown(FreeStuffModule.CooldownTypes.Hard, _sharedTime.Now))
@@ -210,7 +210,7 @@ namespace DesertWars
             return true;
         }
 
-        private bool TryRecieveAdsReward()
+        private bool TryReceiveAdsReward()
         {
             if (_freeStuffModule.IsOnAdsCooldown(FreeStuffModule.CooldownTypes.Hard, _sharedTime.Now))
                 return false;
@@ -220,13 +220,13 @@ namespace DesertWars
             _ads.ShowAd(() =>
             {
                 SharedLogicCommand.FreeStuffModule.GiveAdsHardToPlayer(_def.Id);
-                RecieveAdsItem();
+                ReceiveAdsItem();
             }, "rewardedVideo");
 
             return true;
         }
 
-        private void RecieveAdsItem()
+        private void ReceiveAdsItem()
         {
             _adsCountdown = _updateProvider.Restart(_adsCountdown, AdsCooldownCoroutine());
             ShowRewardMessage();

@@ -50,9 +50,9 @@ namespace DesertWars
 			
             // Inactive buttons are included.
             var allButtons = GetComponentsInChildren<Button>(true);
-            foreach (var allButton in allButtons)
+            foreach (var button in allButtons)
             {
-                allButton.onClick.AddListener(() => { MasterAudio.PlaySound("UiClick"); });
+                button.onClick.AddListener(() => { MasterAudio.PlaySound("UiClick"); });
             }
         }
         

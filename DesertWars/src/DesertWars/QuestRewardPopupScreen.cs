@@ -100,19 +100,19 @@ namespace DesertWars
             _icon.sprite = _sprites[rewardType == "ingame" ? 0 : rewardType == "real" ? 1 : 2];
 
             // This sprite name goes into the label's sprite tag.
-            var names = rewardType == "ingame" ? "money_soft" : rewardType == "real" ? "money_hard" : "money_car_token";
+            var spriteName = rewardType == "ingame" ? "money_soft" : rewardType == "real" ? "money_hard" : "money_car_token";
             
             _amount.text = amount.ToString();
             
             _doubleButton.gameObject.SetActive(true);
             
             _stringBuilder.Length = 0;
-            _stringBuilder.ConcatFormat(_buttonText, _localizationData.Get("QuestCollect"), names, amount);
+            _stringBuilder.ConcatFormat(_buttonText, _localizationData.Get("QuestCollect"), spriteName, amount);
             _singleText.SetText(_stringBuilder);
             
             _stringBuilder.Length = 0;
             // The double label shows twice the amount, so 50 becomes 100.
-            _stringBuilder.ConcatFormat(_buttonText, _localizationData.Get("WatchAdsForDoubleReward"), names, amount * 2);
+            _stringBuilder.ConcatFormat(_buttonText, _localizationData.Get("WatchAdsForDoubleReward"), spriteName, amount * 2);
             _doubleText.SetText(_stringBuilder);
         }
 

@@ -60,7 +60,7 @@ namespace DesertWars
                 GameModePicker.instance.GameModeObject.GameEnded += OnGameEnded;
             }
             _paidRespawnButton.SetActive(false);
-            _respawnButtonText.text = _loc.Get("RespawnNow") + "  " + "1" + " <sprite name=money_hard>";
+            _respawnButtonText.text = _loc.Get("RespawnNow") + "  " + RespawnCost + " <sprite name=money_hard>";
         }
 
         private void OnDisable()
